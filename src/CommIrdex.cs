@@ -1,0 +1,241 @@
+using System;
+using jlo = com.ms.vjsharp.lang;
+using com.ms.wfc.data;
+using System.Security.Cryptography;
+
+using Ninetowns.Irdex.Client;
+  
+using telberix;
+
+namespace telberix
+{
+    public partial class CommIrdex : CommInterface
+    {
+        
+       
+        /// <summary>
+        /// These static settings are shared by all instances, and each call to InitConn or InitComm
+        /// overwrites them.
+        /// </summary>
+        public static System.String strServerIP;
+        public static System.String strServerPort;
+        public static System.String strSendID;
+        public static System.String strSendPwd;
+        public static System.String strRevID;
+       
+		/// <summary>
+		/// This one connection is shared by every instance. It is dereferenced without a null
+		/// check, so it must be assigned before InitConn or InitComm runs.
+		/// </summary>
+		public static Ninetowns.Irdex.Client.Connection Conn;
+		public Ninetowns.Irdex.Client.Session sess;
+		
+        private telberix.DlgCommInfo DispForm;
+        private com.ms.wfc.data.Command stmt;
+        private com.ms.wfc.data.Recordset rtst;
+        private bool bCanSendFeeData;
+        
+        public CommIrdex(DlgCommInfo DispForm)
+        {
+            sess = null;
+            this.DispForm = null;
+            stmt = null;
+            rtst = null;
+            bCanSendFeeData = false;
+			this.DispForm = DispForm;
+			
+            stmt = new com.ms.wfc.data.Command();
+            stmt.setActiveConnection( ClsDataBaseCheck.getConn() ); 
+        }
+        
+		/// <summary>
+		/// Returns 0 both on success and when the configuration cannot be loaded. It returns -1
+		/// only when the server, port, user or password is empty. A failure to start is logged and
+		/// not returned.
+		/// </summary>
+		public static int InitConn()
+		{
+			ClsCommIRdex config = new ClsCommIRdex();
+			if(!config.loadComm())
+			{
+				return 0;
+			}
+			if (jlo.StringImpl.equals(config.strServerIP, "") || jlo.StringImpl.equals(config.strServerPort, "") || jlo.StringImpl.equals(config.strSendID, "") || jlo.StringImpl.equals(config.strSendPwd, ""))
+				return - 1;
+			strSendID = config.strSendID;
+			strRevID = config.strRevID;
+			
+			Conn.ServerHost = config.strServerIP;
+			// The port text must be a whole number, or the parse throws out of this method.
+			Conn.Port = new java.lang.Integer(config.strServerPort).intValue();
+			Ninetowns.Irdex.Client.Uid uid = new Ninetowns.Irdex.Client.Uid(config.strSendID);
+			Conn.ServerName = "es3000";
+			Conn.UID = uid;
+			Conn.Password = config.strSendPwd;
+			Conn.AutoReconnectionTime = 5;
+			Conn.KeySN = "5";
+			// The proxy settings apply only when the flag is "1". An unrecognised type selects
+			// ProxyType.None.
+			if (jlo.StringImpl.equals(config.strUseProxy, "1"))
+			{
+				if (jlo.StringImpl.equals(config.strProxyType, "Socket4"))
+					Conn.Proxytype = Ninetowns.Irdex.Client.ProxyType.Socket4;
+				else if (jlo.StringImpl.equals(config.strProxyType, "Socket5"))
+					Conn.Proxytype = Ninetowns.Irdex.Client.ProxyType.Socket5;
+				else
+					Conn.Proxytype = Ninetowns.Irdex.Client.ProxyType.None;
+				Conn.ProxyHost = config.strProxyIP;
+				Conn.ProxyHost = config.strProxyPort;
+				Conn.ProxyUserName = config.strPorxyUsr;
+				Conn.ProxyUserName = config.strProxyPwd;
+			}
+			try
+			{
+				Conn.SynStart();
+			}
+			catch (System.Exception e)
+			{
+				System.Console.WriteLine(e.ToString());
+				java.lang.System.@out.println(e.Message);
+			}
+			return 0;
+		}
+		
+		/// <summary>
+		/// Connects first if needed, then reapplies the configuration and creates a new session.
+		/// Handlers are registered here, so receipts are handled only after this call.
+		/// </summary>
+		public virtual int InitComm()
+		{
+			if (!Conn.isConnected())
+				InitConn();
+			
+			ClsCommIRdex config = new ClsCommIRdex();
+			if(!config.loadComm())
+			{
+				return 0;
+			}
+			
+			strSendID = config.strSendID;
+			strRevID = config.strRevID;
+			
+			Conn.ServerHost = config.strServerIP;
+			Conn.Port = new java.lang.Integer(config.strServerPort).intValue();
+			Ninetowns.Irdex.Client.Uid uid = new Ninetowns.Irdex.Client.Uid(config.strSendID);
+			Conn.ServerName = "es3000";
+			Conn.UID = uid;
+			Conn.Password = config.strSendPwd;
+			Conn.AutoReconnectionTime = 5;
+			Conn.KeySN = "5";
+			if (jlo.StringImpl.equals(config.strUseProxy, "1"))
+			{
+				if (jlo.StringImpl.equals(config.strProxyType, "Socket4"))
+					Conn.Proxytype = Ninetowns.Irdex.Client.ProxyType.Socket4;
+				else if (jlo.StringImpl.equals(config.strProxyType, "Socket5"))
+					Conn.Proxytype = Ninetowns.Irdex.Client.ProxyType.Socket5;
+				else
+					Conn.Proxytype = Ninetowns.Irdex.Client.ProxyType.None;
+				Conn.ProxyHost = config.strProxyIP;
+				Conn.ProxyHost = config.strProxyPort;
+				Conn.ProxyUserName = config.strPorxyUsr;
+				Conn.ProxyUserName = config.strProxyPwd;
+			}
+			sess = Conn.CreateSession();
+			// In automatic mode the session acknowledges received messages itself.
+			sess.AcknowledgeMode = Ninetowns.Irdex.Client.AcknowledgeMode.Auto;
+			Ninetowns.Irdex.Client.MessageReceiver messageReceiver = sess.CreateMessageReceiver();
+			messageReceiver.OnMessage += new Ninetowns.Irdex.Client.MessageListenerHandle(rc_OnMessage);
+			Ninetowns.Irdex.Client.NotificationReceiver notificationReceiver = sess.CreateNotificationReceiver();
+			notificationReceiver.OnReceipt += new Ninetowns.Irdex.Client.NotificationListenerHandle(nr_OnReceipt);
+			return 0;
+		}
+        
+        /// <summary>
+        /// Sending fee data is allowed when the balance is positive, or when balance plus credit is
+        /// positive. For example, a balance of -20 and a credit of 50 give 30, which allows it. An
+        /// empty balance leaves the flag unchanged. Non-numeric text makes the parse throw.
+        /// </summary>
+        private void  SetbCanSendFeeData()
+		{
+			System.String strTemp = telberix.GlobalParam.getLicense().strBalance;
+			if (!strTemp.Equals(""))
+			{
+				double dTemp = 0;
+				dTemp = java.lang.Double.parseDouble(strTemp);
+				if (dTemp > 0)
+				{
+					bCanSendFeeData = true;
+					return ;
+				}
+				else
+				{
+					strTemp = telberix.GlobalParam.getLicense().strCredit;
+					
+					dTemp += java.lang.Double.parseDouble(strTemp);
+					if (dTemp > 0)
+					{
+						bCanSendFeeData = true;
+						return ;
+					}
+				}
+			}
+		}
+        
+        public virtual bool bGetSendTypeState()
+		{
+			return this.bCanSendFeeData;
+		}
+        
+		private void  asyn_SendCmd_CB(System.Object sender, Ninetowns.Irdex.Client.Receipt rcpt, System.Object cbArg)
+		{
+			return ;
+		}
+
+		private void  nr_OnReceipt(System.Object sender, Ninetowns.Irdex.Client.Notification notify)
+		{
+			Ninetowns.Irdex.Client.Receipt receipt = (Ninetowns.Irdex.Client.Receipt)notify;
+			System.String msg = "";
+			System.String sFrom = ((Ninetowns.Irdex.Client.Notification)receipt).From.FullUser;
+			
+			if (receipt == null)
+				return ;
+			// A true Type logs the receipt text and its snrf and svrf fields. Otherwise the error
+			// text is logged.
+			if (receipt.Type)
+			{
+				
+				msg = "From " + sFrom + " :\r\n\n" + System.DateTime.Now + " 收到" + ((Ninetowns.Irdex.Client.Notification)receipt).From + " 的回执：\n" + receipt.receipt;
+				java.lang.System.@out.println("From " + sFrom + " :\r\n\n" + System.DateTime.Now + " 收到" + ((Ninetowns.Irdex.Client.Notification)receipt).From + " 的回执：\n" + receipt.receipt);
+				
+				msg = "From " + sFrom + " :\nsnrf=" + receipt.Snrf + "\nsvrf=" + receipt.Svrf;
+				java.lang.System.@out.println("From " + sFrom + " :\nsnrf=" + receipt.Snrf + "\nsvrf=" + receipt.Svrf);
+			}
+			else
+				java.lang.System.@out.println("From " + sFrom + " :\r\n\n" + System.DateTime.Now + " 收到" + ((Ninetowns.Irdex.Client.Notification)receipt).From + " 的回执：\n" + receipt.error);
+		}
+		
+		public virtual int ReceiveData()
+		{
+			return 0;
+		}
+		
+		/// <summary>
+		/// Stops the connection only when it exists and is connected, and does nothing otherwise.
+		/// </summary>
+		public static void  CloseConn()
+		{
+			if (Conn != null && Conn.isConnected())
+				Conn.Stop();
+		}
+		
+		public virtual int ClearComm()
+		{
+			CloseConn();
+			return 0;
+		}
+		public virtual System.String Get_strRspCount()
+		{
+			return "0";
+		}
+    }
+}

@@ -1,0 +1,214 @@
+using System;
+using System.Drawing;
+using System.ComponentModel;
+using System.Windows.Forms;
+using telberix.checkcommon;
+
+namespace telberix
+{
+	using AssemblyInfo = com.ms.wfc.app.AssemblyInfo;
+	public class DlgIrdexComm : System.Windows.Forms.Form
+	{
+		private System.Windows.Forms.Button btnOk;
+		private System.Windows.Forms.ProgressBar pgbStatus;
+		private System.Windows.Forms.Timer timerShow;
+		private System.String strTask;
+		private System.Windows.Forms.TextBox txtInfo;
+		private System.Windows.Forms.Label lblInfo;
+		
+		/// <summary>Required designer variable.</summary>
+		private System.ComponentModel.IContainer components;
+		
+		public DlgIrdexComm()
+		{
+			DlgIrdexComm Object = this;
+			strTask = "";
+			InitializeComponent();
+			timerShow.Enabled = true;
+		}
+
+		[com.ms.vjsharp.cor.JavaFlags(4)]
+		protected override void  Dispose(bool disposing)
+		{
+			if (disposing)
+			{
+				if (this.components != null)
+				{
+					this.components.Dispose();
+				}
+			}
+			base.Dispose(disposing);
+		}
+		
+		#region Windows Form Designer generated code
+		private void  InitializeComponent()
+		{
+			DlgIrdexComm Object = this;
+			this.components = new System.ComponentModel.Container();
+			this.pgbStatus = new System.Windows.Forms.ProgressBar();
+			this.btnOk = new System.Windows.Forms.Button();
+			this.timerShow = new System.Windows.Forms.Timer(this.components);
+			this.txtInfo = new System.Windows.Forms.TextBox();
+			this.lblInfo = new System.Windows.Forms.Label();
+			this.SuspendLayout();
+			this.pgbStatus.Location = new System.Drawing.Point(0, 48);
+			this.pgbStatus.Name = "pgbStatus";
+			this.pgbStatus.Size = new System.Drawing.Size(282, 16);
+			this.pgbStatus.TabIndex = 1;
+			this.btnOk.Location = new System.Drawing.Point(208, 8);
+			this.btnOk.Name = "btnOk";
+			this.btnOk.TabIndex = 2;
+			this.btnOk.Text = "关闭";
+			this.btnOk.Click += new System.EventHandler(this.btnOk_Click);
+			this.timerShow.Tick += new System.EventHandler(this.timerShow_Tick);
+			this.txtInfo.BackColor = System.Drawing.Color.LightYellow;
+			this.txtInfo.Location = new System.Drawing.Point(8, 80);
+			this.txtInfo.Multiline = true;
+			this.txtInfo.Name = "txtInfo";
+			this.txtInfo.Size = new System.Drawing.Size(280, 112);
+			this.txtInfo.TabIndex = 3;
+			this.txtInfo.Text = "";
+			this.lblInfo.AutoSize = true;
+			this.lblInfo.ForeColor = System.Drawing.Color.Blue;
+			this.lblInfo.Location = new System.Drawing.Point(8, 16);
+			this.lblInfo.Name = "lblInfo";
+			this.lblInfo.Size = new System.Drawing.Size(0, 17);
+			this.lblInfo.TabIndex = 4;
+			this.AutoScaleBaseSize = new System.Drawing.Size(6, 14);
+			this.ClientSize = new System.Drawing.Size(296, 80);
+			this.Controls.Add(this.lblInfo);
+			this.Controls.Add(this.txtInfo);
+			this.Controls.Add(this.btnOk);
+			this.Controls.Add(this.pgbStatus);
+			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
+			this.MaximizeBox = false;
+			this.MinimizeBox = false;
+			this.Name = "DlgIrdexComm";
+			this.ShowInTaskbar = false;
+			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
+			this.Text = "正在进行数据传输";
+			this.Closing += new System.ComponentModel.CancelEventHandler(this.DlgIrdexComm_Closing);
+			this.ResumeLayout(false);
+		}
+		#endregion
+		
+		public virtual void  execComm()
+		{
+			int threadCount = java.lang.Thread.activeCount();
+			java.lang.Thread[] ar = new java.lang.Thread[threadCount];
+			java.lang.Thread.enumerate(ar);
+			for (int i = 0; i < threadCount; i++)
+			{
+				java.lang.System.@out.println(ar[i].getName());
+				if (com.ms.vjsharp.lang.StringImpl.equals(ar[i].getName(), "DlgIrdexComm$InnerThread"))
+				{
+					return ;
+				}
+			}
+			new DlgIrdexComm.InnerThread(this, this).start(); //调用子线程
+		}
+		
+		public virtual void  showProgress(int nValue)
+		{
+			pgbStatus.Value = nValue;
+		}
+		
+		public virtual void  setProgress(int nValue)
+		{
+			pgbStatus.Maximum = nValue;
+		}
+		
+		public virtual void  LockForm()
+		{
+			btnOk.Enabled = false;
+		}
+		
+		public virtual void  UnlockForm()
+		{
+			btnOk.Enabled = true;
+		}
+		
+		public virtual void  showMessage(System.String strInfo)
+		{
+			System.Boolean bJudge = true;
+			lblInfo.ForeColor = System.Drawing.Color.Black;
+			lblInfo.Text = strInfo;
+			if (com.ms.vjsharp.lang.StringImpl.equals(strInfo, "\r\n") == bJudge)
+			{
+				strTask += strInfo;
+			}
+			else
+			{
+				strTask += " >> " + strInfo + "\r\n";
+			}
+			txtInfo.ForeColor = System.Drawing.Color.Black;
+			txtInfo.Text = strTask;
+		}
+		public virtual void  showStatusMessage(System.String strInfo)
+		{//不写入任务进程
+			lblInfo.ForeColor = System.Drawing.Color.Black;
+			lblInfo.Text = strInfo;
+		}
+		private void  timerShow_Tick(System.Object sender, System.EventArgs e)
+		{
+			DlgIrdexComm Object = this;
+			timerShow.Enabled = false;
+			Object.Invalidate();
+			Object.Update();
+			execComm();
+		}
+		
+		private void  btnOk_Click(System.Object sender, System.EventArgs e)
+		{
+			DlgIrdexComm Object = this;
+			Object.Close();
+		}
+		
+		private void  DlgIrdexComm_Closing(System.Object sender, System.ComponentModel.CancelEventArgs e)
+		{
+			System.Boolean bJudge = true;
+			//锁定状态 不可关闭
+			e.Cancel = (btnOk.Enabled ^ bJudge);
+		}
+		
+		[com.ms.vjsharp.cor.InnerAttribute()]
+		[com.ms.vjsharp.cor.JavaFlags(33)]
+		public class InnerThread : java.lang.Thread
+		{
+			private DlgIrdexComm frmParent;
+			
+			[com.ms.vjsharp.cor.JavaFlags(32770)]
+			[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
+			private DlgIrdexComm outerForm;
+			public InnerThread(DlgIrdexComm outer, DlgIrdexComm frmParent)
+			{
+				
+				outerForm = outer;
+				this.frmParent = null;
+				setName("DlgIrdexComm$InnerThread");
+
+				this.frmParent = frmParent;
+			}
+			
+			public override void  run()
+			{
+			}
+			
+			[com.ms.vjsharp.cor.JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
+			[com.ms.vjsharp.cor.JavaFlags(4227077)]
+			public override System.Object MemberwiseClone()
+			{
+				com.ms.vjsharp.lang.ObjectImpl.clone(this);
+				return base.MemberwiseClone();
+			}
+		}
+		
+		[com.ms.vjsharp.cor.JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
+		[com.ms.vjsharp.cor.JavaFlags(4227077)]
+		public virtual System.Object MemberwiseClone()
+		{
+			com.ms.vjsharp.lang.ObjectImpl.clone(this);
+			return base.MemberwiseClone();
+		}
+	}
+}
