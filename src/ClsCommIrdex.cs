@@ -1,10 +1,8 @@
 using System;
 using jlo = com.ms.vjsharp.lang;
 using System.Text;
-using com.ms.wfc.data;
 using System.Security.Cryptography;
 using System.Xml;
-using Ninetowns.Irdex.Client;
 
 namespace telberix
 { 

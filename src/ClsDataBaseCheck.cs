@@ -5,6 +5,7 @@ namespace telberix
 	using java.io;
 	using java.util;
 	using System.Runtime.CompilerServices;
+	using System.Text;
 
 	/// <summary>
 	/// Summary description for ClsDataBaseCheck.
@@ -80,6 +81,55 @@ namespace telberix
 				openConn();
 			}
 			return conn;
+		}
+
+		/// <summary>
+		/// Opens the database file named in Param.ini ([DataBase] DBFile) when it is not open
+		/// yet, then runs the pending scripts of the dbscript folder.
+		/// </summary>
+		public static void openConn()
+		{
+			if (conn == null)
+			{
+				strUrl = getDBFile();
+				com.ms.wfc.data.Connection newConn = new com.ms.wfc.data.Connection();
+				newConn.setConnectionString("Data Source=" + strUrl);
+				newConn.open();
+				conn = newConn;
+			}
+			UpgradeDB();
+		}
+
+		/// <summary>
+		/// The database file named in Param.ini ([DataBase] DBFile), under the current directory.
+		/// </summary>
+		public static String getDBFile()
+		{
+			String strDBFile = GlobalFunc.getPrivateProfilestring("DataBase", "DBFile", GlobalParam.strParamFile);
+			return System.IO.Path.Combine(GlobalParam.getCurrentDir(), strDBFile.Replace('\\', System.IO.Path.DirectorySeparatorChar));
+		}
+
+		/// <summary>
+		/// Runs a script statement by statement; statements end with ';' and "--" starts a
+		/// comment line.
+		/// </summary>
+		public static void ExeSQLFile(String strPath)
+		{
+			StringBuilder strScript = new StringBuilder();
+			foreach (String strLine in System.IO.File.ReadAllLines(strPath))
+			{
+				if (!strLine.Trim().StartsWith("--"))
+					strScript.Append(strLine).Append("\n");
+			}
+			com.ms.wfc.data.Command cmd = new com.ms.wfc.data.Command();
+			cmd.setActiveConnection(conn);
+			foreach (String strSql in strScript.ToString().Split(';'))
+			{
+				if (strSql.Trim().Equals(""))
+					continue;
+				cmd.setCommandText(strSql);
+				cmd.executeUpdate();
+			}
 		}
 
 		public ClsDataBaseCheck()

@@ -1,4 +1,3 @@
-using com.ms.wfc.data;
 
 namespace telberix
 {
@@ -10,6 +9,25 @@ namespace telberix
 		private static com.ms.wfc.data.Command stmt;
 		private static com.ms.wfc.data.Recordset rtst;
 		
+		/// <summary>
+		/// Picks the transport from the comm type saved in Comm_Param for the module the dialog
+		/// names: 0 SMTP/POP3, 1 and 2 the two web service platforms. No saved type means 0.
+		/// </summary>
+		public static CommInterface Create(DlgCommInfo DispForm)
+		{
+			stmt = new com.ms.wfc.data.Command();
+			stmt.setActiveConnection(ClsDataBaseCheck.getConn());
+			stmt.setCommandText("SELECT CommType FROM Comm_Param WHERE ModuleID = ?");
+			rtst = stmt.execute(new object[] { DispForm.getName() });
+			string strCommType = rtst.getEOF() ? "" : GlobalFunc.getCorrectValue(rtst.getField(0).getString());
+			rtst.close();
+			if (strCommType.Equals("1"))
+				return CreateWebServiceComm(DispForm);
+			if (strCommType.Equals("2"))
+				return CreateJABWebServiceComm(DispForm);
+			return CreateCommSmtpPop3(DispForm);
+		}
+
 		// create commWebService
 		public static CommWebService CreateWebServiceComm(DlgCommInfo DispForm)
 		{

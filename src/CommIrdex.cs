@@ -1,9 +1,7 @@
 using System;
 using jlo = com.ms.vjsharp.lang;
-using com.ms.wfc.data;
 using System.Security.Cryptography;
 
-using Ninetowns.Irdex.Client;
   
 using telberix;
 
@@ -236,6 +234,16 @@ namespace telberix
 		public virtual System.String Get_strRspCount()
 		{
 			return "0";
+		}
+
+		public virtual int SendData()
+		{
+			throw new System.NotImplementedException();
+		}
+
+		private void rc_OnMessage(System.Object sender, Ninetowns.Irdex.Client.Message message)
+		{
+			throw new System.NotImplementedException();
 		}
     }
 }

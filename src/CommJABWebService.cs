@@ -2,10 +2,7 @@ using System;
 namespace telberix
 {
 	using com.ms.vjsharp.cor;
-	using java.lang;
 	using java.util;
-	using DlgCommInfo = telberix.DlgCommInfo;
-	using GlobalFunc = telberix.GlobalFunc;
 	using GlobalParam = telberix.GlobalParam;
 	using InputStream = java.io.InputStream;
 	using FileInputStream = java.io.FileInputStream;
@@ -504,7 +501,7 @@ namespace telberix
 		[JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
 		public virtual new object MemberwiseClone()
 		{
-			ObjectImpl.clone(this);
+			com.ms.vjsharp.lang.ObjectImpl.clone(this);
 			return base.MemberwiseClone();
 		}
 		
@@ -512,7 +509,37 @@ namespace telberix
 		[JavaFlags(4227073)]
 		public override string ToString()
 		{
-			return ObjectImpl.jloToString(this);
+			return com.ms.vjsharp.lang.ObjectImpl.jloToString(this);
+		}
+
+		public virtual int InitComm()
+		{
+			throw new System.NotImplementedException();
+		}
+
+		public virtual int SendData()
+		{
+			throw new System.NotImplementedException();
+		}
+
+		public virtual int ReceiveData()
+		{
+			throw new System.NotImplementedException();
+		}
+
+		private void SaveServiceSN(string inv_no, string DocType, string strServerSN)
+		{
+			throw new System.NotImplementedException();
+		}
+
+		private bool updateRspTable(string DECL_NO, string RECEIPT_CODES, string RECEIPT_DATE, string DECL_GET_NO, string RECEIPT_DETAILS)
+		{
+			throw new System.NotImplementedException();
+		}
+
+		private string BalanceAlert(string strBalance)
+		{
+			throw new System.NotImplementedException();
 		}
 	}
 }

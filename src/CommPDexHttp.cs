@@ -7,7 +7,6 @@ namespace telberix
 	using System.Net;
 	using System.Text;
 	using System.Web;
-	using matrix.pdex.xmlparsertools;
 	using System.Runtime.CompilerServices;
 
 	/// <summary>
@@ -322,6 +321,11 @@ namespace telberix
 				_PrintMessageOut.invoke(new java.lang.StringBuffer().append(strMsg).
 					append("\r\n").ToString());
 			}
+		}
+
+		public virtual String GetHttpWebData(String strUrl, String strMethod, String strAction, PDexMessage message)
+		{
+			throw new System.NotImplementedException();
 		}
 	} //end of class CommPDexHttp
 } //end of namespace telberix

@@ -812,6 +812,11 @@ namespace telberix
 			}
 
 			//-------------------------------------------------------------------------
+			private bool parseRsp(string strRsp, string strDocKind)
+			{
+				throw new System.NotImplementedException();
+			}
+
 			private void DeleteWoodPackXml( string strInvNo, string strDocKind )
 			{
 				string strSql = "update COMM_INFOSMTPPOP3 set WoodPackXml ='' where BUSINESSID = '" + GlobalFunc.getSqlString( strInvNo ) + "' and BusinessDocKind= '" + GlobalFunc.getSqlString( strDocKind ) + "'";
@@ -868,6 +873,41 @@ namespace telberix
 
 				return strConsignor;
 			}
+		}
+
+		public virtual int InitComm()
+		{
+			throw new System.NotImplementedException();
+		}
+
+		public virtual int SendData()
+		{
+			throw new System.NotImplementedException();
+		}
+
+		private int DownloadList(CommPop3 comPop3)
+		{
+			throw new System.NotImplementedException();
+		}
+
+		private int DownloadData(CommPop3 comPop3)
+		{
+			throw new System.NotImplementedException();
+		}
+
+		private int HandleRecvList(CommPop3 comPop3)
+		{
+			throw new System.NotImplementedException();
+		}
+
+		private void ClearRecvList()
+		{
+			throw new System.NotImplementedException();
+		}
+
+		private int HandleRecvData()
+		{
+			throw new System.NotImplementedException();
 		}
 	}
 }

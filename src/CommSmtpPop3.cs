@@ -1037,5 +1037,40 @@ namespace telberix
 		{
 			return com.ms.vjsharp.lang.ObjectImpl.jloToString(this);
 		}
+
+		public virtual int InitComm()
+		{
+			throw new System.NotImplementedException();
+		}
+
+		public virtual int SendData()
+		{
+			throw new System.NotImplementedException();
+		}
+
+		private int DownloadList(CommPop3 comPop3)
+		{
+			throw new System.NotImplementedException();
+		}
+
+		private int DownloadData(CommPop3 comPop3)
+		{
+			throw new System.NotImplementedException();
+		}
+
+		private int HandleRecvList(CommPop3 comPop3)
+		{
+			throw new System.NotImplementedException();
+		}
+
+		private void ClearRecvList()
+		{
+			throw new System.NotImplementedException();
+		}
+
+		private int HandleRecvData()
+		{
+			throw new System.NotImplementedException();
+		}
 	} //~ End of class CommSmtpPop3
 }

@@ -12,6 +12,17 @@ namespace telberix
 		public int errCode = 0; //错误代码
 		public string errDetail;
 		public string strRspCount = "";
+		public CommWebService(DlgCommInfo DispForm)
+		{
+			this.DispForm = DispForm;
+			stmt = new com.ms.wfc.data.Command();
+			stmt.setActiveConnection(ClsDataBaseCheck.getConn());
+			ediHeader = new CommEDIHeader();
+			bmodule15 = GlobalFunc.getSwitchState("module10", "USEMODULE15", false);
+			MidAlert = "3";
+			AfterAlert = "4";
+		}
+
 		public virtual bool bGetSendTypeState()
 		{
 			return bCanSendFeeData;
@@ -696,5 +707,35 @@ namespace telberix
 				return true;
 		} //scanTableTempFee
 
+
+		public virtual int InitComm()
+		{
+			throw new System.NotImplementedException();
+		}
+
+		public virtual int SendData()
+		{
+			throw new System.NotImplementedException();
+		}
+
+		public virtual int ReceiveData()
+		{
+			throw new System.NotImplementedException();
+		}
+
+		private void SaveServiceSN(string inv_no, string DocType, string strServerSN)
+		{
+			throw new System.NotImplementedException();
+		}
+
+		private bool updateRspTable(string DECL_NO, string RECEIPT_CODES, string RECEIPT_DATE, string DECL_GET_NO, string RECEIPT_DETAILS)
+		{
+			throw new System.NotImplementedException();
+		}
+
+		private string BalanceAlert(string strBalance)
+		{
+			throw new System.NotImplementedException();
+		}
 	} //CommWebService
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using java.lang;
 using java.util;
 using System.IO;
 
@@ -390,6 +389,11 @@ namespace telberix
 			this.strName = strName;
 		}
 
+		public virtual string getName()
+		{
+			return strName;
+		}
+
 		public virtual void setDirectMode(int nDirectMode)
 		{
 			this.nDirectMode = nDirectMode;
@@ -612,5 +616,15 @@ namespace telberix
             execComm();
         }
 
+
+		private void DlgCommInfo_Closed(object sender, System.EventArgs e)
+		{
+			throw new System.NotImplementedException();
+		}
+
+		private int downloadLicense()
+		{
+			throw new System.NotImplementedException();
+		}
     }
 }

@@ -139,5 +139,15 @@ namespace telberix
 			com.ms.vjsharp.lang.ObjectImpl.clone(this);
 			return base.MemberwiseClone();
 		}
+
+		private void InitData()
+		{
+			throw new System.NotImplementedException();
+		}
+
+		private void btnOK_Click(object sender, System.EventArgs e)
+		{
+			throw new System.NotImplementedException();
+		}
 	}
 }

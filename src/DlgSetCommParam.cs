@@ -3,9 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using com.ms.win32;
-using com.ms.wfc.io;
-using com.ms.xml;
-using B2BDataTransfer;
 
 namespace telberix
 {
@@ -1792,6 +1789,26 @@ namespace telberix
 			// requires them only in that case.
 			this.txtName.Enabled = this.chkBoxRH.Checked;
 			this.txtPassWord.Enabled = this.chkBoxRH.Checked;
+		}
+
+		private void initData(string DocType)
+		{
+			throw new System.NotImplementedException();
+		}
+
+		private void comboBoxConfigTemp_SelectedValueChanged(object sender, System.EventArgs e)
+		{
+			throw new System.NotImplementedException();
+		}
+
+		private void btnSmtpTest_Click(object sender, System.EventArgs e)
+		{
+			throw new System.NotImplementedException();
+		}
+
+		private void btnOk_Click(object sender, System.EventArgs e)
+		{
+			throw new System.NotImplementedException();
 		}
 	}
 }

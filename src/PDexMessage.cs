@@ -1,7 +1,4 @@
 using System;
-using com.ms.com;
-using com.ms.win32;
-using com.ms.wfc.data;
 namespace telberix
 {
 	using AssemblyInfo = com.ms.wfc.app.AssemblyInfo;

@@ -19,8 +19,7 @@ namespace telberix
 		[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
 		public override System.Delegate createDelegateHelper(System.Object @object, System.String method)
 		{
-			PrintMessageOut Object = this;
-			return System.Delegate.CreateDelegate(Object.GetType().Assembly.GetType("telberix.PrintMessageOut+_$PrintMessageOut$_Helper"), @object, method);
+			return System.Delegate.CreateDelegate(typeof(MessageDelegate), @object, method);
 		}
 		[com.ms.vjsharp.cor.JavaFlags(32769)]
 		[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
