@@ -172,8 +172,8 @@ namespace telberix
 			String[] strDirNames = System.IO.Directory.GetDirectories(curDir);
 			foreach (String strDir in strDirNames)
 			{
-				if (strDir.ToLower().Equals(new java.lang.StringBuffer().append
-						(curDir).append("\\").append(strPath).ToString().ToLower()))
+				if (strDir.Replace('/', '\\').ToLower().Equals(new java.lang.StringBuffer().append
+						(curDir.Replace('/', '\\')).append("\\").append(strPath).ToString().ToLower()))
 				{
 					strCheckPath = new java.lang.StringBuffer().append(GlobalParam
 							.getCurrentDir()).append("\\").append(strPath).ToString();
@@ -190,8 +190,8 @@ namespace telberix
 			String[] strFiles = System.IO.Directory.GetFiles(strCheckPath);
 			foreach (String str in strFiles)
 			{
-				// Full-path comparison, ordinal and case-sensitive.
-				if (str.Equals(new java.lang.StringBuffer().append(strCheckPath)
+				// Full-path comparison, ordinal and case-sensitive; '/' (Mono's separator) counts as "\".
+				if (str.Replace('/', '\\').Equals(new java.lang.StringBuffer().append(strCheckPath.Replace('/', '\\'))
 						.append("\\").append(strFile).ToString()))
 				{
 					blFileBe = true;

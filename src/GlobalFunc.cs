@@ -23,12 +23,12 @@ namespace telberix
 		}
 
 		/// <summary>
-		/// A switch of telberix\Switch.ini: "1" or "true" is on, "0" or "false" off, anything
+		/// A switch of telberix\Switch.ini under the current directory: "1" or "true" is on, "0" or "false" off, anything
 		/// else (or no entry) gives bDefault.
 		/// </summary>
 		public static bool getSwitchState(string strSection, string strKey, bool bDefault)
 		{
-			string strValue = getPrivateProfilestring(strSection, strKey, "telberix\\Switch.ini").Trim().ToLower();
+			string strValue = getPrivateProfilestring(strSection, strKey, GlobalParam.getCurrentDir() + "\\telberix\\Switch.ini").Trim().ToLower();
 			if (strValue.Equals("1") || strValue.Equals("true"))
 				return true;
 			if (strValue.Equals("0") || strValue.Equals("false"))

@@ -6,9 +6,9 @@ namespace telberix
 	/// </summary>
 	public class GlobalParam
 	{
-		public static string strRegFile = "telberix\\Reg.ini";
-		public static string strParamFile = "telberix\\Param.ini";
-		public static string strLicenseFile = "telberix\\License.dat";
+		public static string strRegFile = getCurrentDir() + "\\telberix\\Reg.ini";
+		public static string strParamFile = getCurrentDir() + "\\telberix\\Param.ini";
+		public static string strLicenseFile = getCurrentDir() + "\\telberix\\License.dat";
 
 		public static string strFeeServiceUrl = GlobalFunc.getPrivateProfilestring("Comm", "FeeServiceUrl", strParamFile);
 		public static int iWebServiceTimeOut = getIntParam("Comm", "WebServiceTimeOut", 30000);

@@ -7,7 +7,6 @@ namespace java.util
 		public void addElement(object o) { lock (items) items.Add(o); }
 		public object elementAt(int i) { lock (items) return items[i]; }
 		public int size() { lock (items) return items.Count; }
-		public void removeAllElements() { lock (items) items.Clear(); }
 	}
 }
 
