@@ -1,7 +1,4 @@
 using System;
-using System.IO;
-using System.Net.Security;
-using System.Net.Sockets;
 using System.Text;
 
 namespace telberix
@@ -11,33 +8,15 @@ namespace telberix
 	/// mails, and signs off. A failed step returns a negative code and keeps the server's reply
 	/// in errDetail.
 	/// </summary>
-	public class CommPop3
+	public class CommPop3 : CommMailClient
 	{
-		public string errDetail = "";
-
-		private string strServer;
-		private int nPort;
-		private string strUser;
-		private string strPass;
-		private int nTimeOut;
 		private bool bApop;
-		private bool bSSL;
 		private string isKeyAuth;
-
-		private TcpClient client = null;
-		private StreamReader reader = null;
-		private Stream stream = null;
 		private static readonly Encoding latin = Encoding.GetEncoding("ISO-8859-1");
 
-		public CommPop3(string strServer, int nPort, string strUser, string strPass, int nTimeOut, bool bApop, bool bSSL, string isKeyAuth)
+		public CommPop3(string strServer, int nPort, string strUser, string strPass, int nTimeOut, bool bApop, bool bSSL, string isKeyAuth) : base(strServer, nPort, strUser, strPass, nTimeOut, bSSL)
 		{
-			this.strServer = strServer;
-			this.nPort = nPort;
-			this.strUser = strUser;
-			this.strPass = strPass;
-			this.nTimeOut = nTimeOut;
 			this.bApop = bApop;
-			this.bSSL = bSSL;
 			this.isKeyAuth = isKeyAuth;
 		}
 
@@ -50,19 +29,7 @@ namespace telberix
 			string strGreeting;
 			try
 			{
-				client = new TcpClient();
-				client.ReceiveTimeout = nTimeOut * 1000;
-				client.SendTimeout = nTimeOut * 1000;
-				client.Connect(strServer, nPort);
-				stream = client.GetStream();
-				if (bSSL)
-				{
-					SslStream ssl = new SslStream(stream, false, delegate { return true; });
-					ssl.AuthenticateAsClient(strServer);
-					stream = ssl;
-				}
-				reader = new StreamReader(stream, latin);
-				strGreeting = reader.ReadLine();
+				strGreeting = Connect(latin);
 			}
 			catch (Exception e)
 			{
@@ -137,9 +104,7 @@ namespace telberix
 		{
 			try
 			{
-				byte[] data = latin.GetBytes(strCommand + "\r\n");
-				stream.Write(data, 0, data.Length);
-				stream.Flush();
+				Write(strCommand, latin);
 				string strReply = reader.ReadLine();
 				if (strReply != null && strReply.StartsWith("+OK"))
 					return strReply;

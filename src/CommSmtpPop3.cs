@@ -1038,39 +1038,274 @@ namespace telberix
 			return com.ms.vjsharp.lang.ObjectImpl.jloToString(this);
 		}
 
+		// 发件邮箱地址
+		private System.String strMailAddr = "";
+
+		// 邮箱中待接收的邮件编号
+		private java.util.Vector vecRecvList = new java.util.Vector();
+
+		/// <summary>
+		/// Called after each bill is sent (kind, inv_no, WoodPackXml) and for each receipt that
+		/// carries a declaration number (kind, inv_no, decl_no); the wood-package transport hooks
+		/// its post in here.
+		/// </summary>
+		internal System.Action<System.String, System.String, System.String> onBillSent = null;
+		internal System.Action<System.String, System.String, System.String> onReceipt = null;
+
+		/*************************************************************
+		function:	读取当前模块的 SMTP/POP3 通信参数
+		return:		0  成功
+		-1 没有设置通信参数
+		*************************************************************/
 		public virtual int InitComm()
 		{
-			throw new System.NotImplementedException();
+			CommParam param = CommParam.Load(DispForm != null ? DispForm.getName() : "");
+			if (param == null || param.SmtpServer.Equals("") || param.Pop3Server.Equals("") || param.MailAddr.Equals(""))
+			{
+				errDetail = "没有设置SMTP/POP3通信参数，请在通信设置中设置邮箱服务器和帐号";
+				if (DispForm != null)
+					DispForm.showError(-1, errDetail, "读取通信参数");
+				return -1;
+			}
+			strSmtpIp = param.SmtpServer;
+			nSmtpPort = CommParam.toInt(param.SmtpPort, 25);
+			strPop3Ip = param.Pop3Server;
+			nPop3Port = CommParam.toInt(param.Pop3Port, 110);
+			strMailAddr = param.MailAddr;
+			strUser = param.MailUser;
+			strPass = param.MailPass;
+			nTimeOut = CommParam.toInt(param.TimeOut, 40);
+			bEstp = param.IsEsmtp.Equals("1");
+			bApop = param.IsApop.Equals("1");
+			bSmtpSSL = param.SmtpSSL.Equals("1");
+			bPop3SSL = param.Pop3SSL.Equals("1");
+			isKeyAuth = param.KeyAuth;
+			isSing = param.IsSign;
+			bSign = isSing.Equals("1");
+			return 0;
 		}
 
+		/// <summary>
+		/// The POP3 client for the loaded settings.
+		/// </summary>
+		internal CommPop3 NewPop3()
+		{
+			return new CommPop3(strPop3Ip, nPop3Port, strUser, strPass, nTimeOut, bApop, bPop3SSL, isKeyAuth);
+		}
+
+		/*************************************************************
+		function:	发送发件箱中的全部单据
+		return:		0  成功
+		<0 失败
+		*************************************************************/
 		public virtual int SendData()
 		{
-			throw new System.NotImplementedException();
+			stmt.setCommandText("SELECT BUSINESSID, BusinessDocKind, X_SNRF, X_SenderUID, SendContent, WoodPackXml FROM COMM_INFOSMTPPOP3");
+			rtst = stmt.execute();
+			java.util.Vector vecRows = new java.util.Vector();
+			java.util.Vector vecDocKind = new java.util.Vector();
+			while (!rtst.getEOF())
+			{
+				System.String[] row = new System.String[6];
+				for (int i = 0; i < row.Length; i++)
+					row[i] = GlobalFunc.getCorrectValue(rtst.getField(i).getString());
+				vecRows.addElement(row);
+				vecDocKind.addElement(row[1]);
+				rtst.moveNext();
+			}
+			rtst.close();
+
+			if ((System.Object) DispForm != null)
+			{
+				DispForm.showMessage("开始发送单据，共" + vecRows.size() + "份");
+				DispForm.setProgress(vecRows.size());
+			}
+			if (vecRows.size() == 0)
+				return 0;
+
+			bool bFee = com.ms.vjsharp.lang.StringImpl.equals(GlobalParam.getLicense().strSoftwareType, "1");
+			if (bFee)
+			{
+				errCode = queryBillState(vecDocKind);
+				if (errCode < 0)
+					return errCode;
+			}
+
+			CommSmtp smtp = new CommSmtp(strSmtpIp, nSmtpPort, strUser, strPass, nTimeOut, bEstp, bSmtpSSL);
+			for (int i = 0; i < vecRows.size(); i++)
+			{
+				System.String[] row = (System.String[]) vecRows.elementAt(i);
+				System.String strModuleID = CommBill.getModuleID(row[1]);
+				System.String strOrgCode = GetOrgCode(strModuleID, row[0]);
+				System.String strOrgMail = GetOrgMail(strOrgCode);
+				if (strOrgMail.Equals(""))
+				{
+					errDetail = "单据" + row[0] + "的检验检疫机构(" + strOrgCode + ")没有申报邮箱";
+					if ((System.Object) DispForm != null)
+						DispForm.showError(-3, errDetail, "发送数据");
+					return -3;
+				}
+				System.String strContent = row[4];
+				if (bSign)
+				{
+					Telnoto.Security.CryptographyHelper helper = new Telnoto.Security.CryptographyHelper();
+					strContent = strContent.IndexOf("xml version=") >= 0 ? helper.SignXML(strContent) : helper.SignEDI(strContent);
+				}
+				if ((System.Object) DispForm != null)
+					DispForm.showMessage("发送单据" + row[0] + "到" + strOrgMail);
+				errCode = smtp.SendMail(strMailAddr, strOrgMail, BuildMail(strOrgMail, row[1], row[2], row[3], strContent));
+				if (errCode != 0)
+				{
+					errDetail = smtp.errDetail;
+					if ((System.Object) DispForm != null)
+						DispForm.showError(errCode, errDetail, "发送数据");
+					return errCode;
+				}
+				CommBill.MarkSent(stmt, row[1], row[0]);
+				if (bFee)
+					sendFeeData(strModuleID, "", row[0], "", "", "1", strOrgMail, strOrgCode, strAplname, strReg_no, strApldate, strContractno, "", "");
+				if (onBillSent != null)
+					onBillSent(row[1], row[0], row[5]);
+				if ((System.Object) DispForm != null)
+					DispForm.showProgress(i + 1);
+			}
+			if ((System.Object) DispForm != null)
+				DispForm.showMessage("发送单据结束");
+			return 0;
 		}
 
-		private int DownloadList(CommPop3 comPop3)
+		/// <summary>
+		/// A declaration mail: the X- headers and the content as Base64 of its GB2312 bytes.
+		/// </summary>
+		private System.String BuildMail(System.String strTo, System.String strAprf, System.String strSnrf, System.String strSenderUID, System.String strContent)
 		{
-			throw new System.NotImplementedException();
+			return new System.Text.StringBuilder()
+				.Append("From: <").Append(strMailAddr).Append(">\r\n")
+				.Append("To: <").Append(strTo).Append(">\r\n")
+				.Append("Subject: ").Append(strAprf).Append(" ").Append(strSnrf).Append("\r\n")
+				.Append("Date: ").Append(System.DateTime.Now.ToString("r")).Append("\r\n")
+				.Append("MIME-Version: 1.0\r\n")
+				.Append("Content-Type: text/plain; charset=\"gb2312\"\r\n")
+				.Append("Content-Transfer-Encoding: base64\r\n")
+				.Append("X-APRF: ").Append(strAprf).Append("\r\n")
+				.Append("X-SNRF: ").Append(strSnrf).Append("\r\n")
+				.Append("X-SenderUID: ").Append(strSenderUID).Append("\r\n")
+				.Append("X-Sender: ").Append(strMailAddr).Append("\r\n")
+				.Append("X-Receiver: ").Append(strTo).Append("\r\n")
+				.Append("\r\n")
+				.Append(basEncoder.encode(strContent)).ToString();
 		}
 
-		private int DownloadData(CommPop3 comPop3)
+		internal int DownloadList(CommPop3 comPop3)
 		{
-			throw new System.NotImplementedException();
+			vecRecvList = new java.util.Vector();
+			return comPop3.MailList(vecRecvList);
 		}
 
-		private int HandleRecvList(CommPop3 comPop3)
+		/// <summary>
+		/// Each listed mail is saved as a file in strTempDir.
+		/// </summary>
+		internal int DownloadData(CommPop3 comPop3)
 		{
-			throw new System.NotImplementedException();
+			System.IO.Directory.CreateDirectory(strTempDir);
+			System.String strStamp = System.DateTime.Now.ToString("yyyyMMddHHmmssfff");
+			for (int i = 0; i < vecRecvList.size(); i++)
+			{
+				System.String strNo = (System.String) vecRecvList.elementAt(i);
+				System.String strMail = comPop3.MailRetrieve(strNo);
+				if (strMail == null)
+					return -5;
+				System.IO.File.WriteAllText(strTempDir + "\\" + strStamp + "_" + strNo + ".eml", strMail, System.Text.Encoding.GetEncoding("ISO-8859-1"));
+			}
+			return 0;
 		}
 
-		private void ClearRecvList()
+		/// <summary>
+		/// The downloaded mails are deleted on the server.
+		/// </summary>
+		internal int HandleRecvList(CommPop3 comPop3)
 		{
-			throw new System.NotImplementedException();
+			for (int i = 0; i < vecRecvList.size(); i++)
+			{
+				errCode = comPop3.MailDelete((System.String) vecRecvList.elementAt(i));
+				if (errCode != 0)
+				{
+					errDetail = comPop3.errDetail;
+					return errCode;
+				}
+			}
+			return 0;
 		}
 
-		private int HandleRecvData()
+		internal void ClearRecvList()
 		{
-			throw new System.NotImplementedException();
+			vecRecvList = new java.util.Vector();
+		}
+
+		/// <summary>
+		/// Handles every downloaded mail: a notice (X-APRF PUBLICINFO) is kept in Comm_PublicInfo,
+		/// any other mail carries a RECEIPTS document whose receipts are stored. strRspCount is the
+		/// number of receipts stored; a handled file is deleted.
+		/// </summary>
+		internal int HandleRecvData()
+		{
+			int nCount = 0;
+			int nRet = 0;
+			System.String[] files = System.IO.Directory.Exists(strTempDir) ? System.IO.Directory.GetFiles(strTempDir, "*.eml") : new System.String[0];
+			System.Array.Sort(files);
+			foreach (System.String strFile in files)
+			{
+				System.String strMail = System.IO.File.ReadAllText(strFile, System.Text.Encoding.GetEncoding("ISO-8859-1"));
+				System.String strAprf = ediHeader.getHeader(strMail, "X-APRF");
+				try
+				{
+					System.String strBody = basDecoder.decode(ediHeader.getBody(strMail));
+					if (strAprf.Equals("PUBLICINFO"))
+					{
+						stmt.setCommandText("INSERT INTO Comm_PublicInfo (Title, Content, RecvTime) VALUES (?, ?, ?)");
+						stmt.executeUpdate(new object[] { ediHeader.getHeader(strMail, "Subject"), strBody, System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") });
+						if ((System.Object) DispForm != null)
+							DispForm.bPublicInfo = true;
+					}
+					else
+						nCount += SaveReceipts(strBody, strAprf, ediHeader.getHeader(strMail, "X-SNRF"));
+					System.IO.File.Delete(strFile);
+				}
+				catch (System.Exception e)
+				{
+					System.Console.WriteLine(e.ToString());
+					if ((System.Object) DispForm != null)
+						DispForm.showError(-6, e.Message, "处理回执" + System.IO.Path.GetFileName(strFile));
+					nRet = -6;
+				}
+			}
+			strRspCount = nCount + "";
+			return nRet;
+		}
+
+		/// <summary>
+		/// Stores the receipts of a RECEIPTS document; the number stored.
+		/// </summary>
+		private int SaveReceipts(System.String strXml, System.String strDocKind, System.String strInvNo)
+		{
+			int nCount = 0;
+			domDoc.XmlResolver = null;
+			domDoc.LoadXml(strXml);
+			foreach (System.Xml.XmlNode item in domDoc.SelectNodes("RECEIPTS/*[DECL_NO]"))
+			{
+				System.String strDeclNo = item.SelectSingleNode("DECL_NO").InnerText;
+				if (CommBill.SaveReceipt(stmt, strDeclNo, GetText(item, "RECEIPT_CODES"), GetText(item, "RECEIPT_DATE"), GetText(item, "DECL_GET_NO"), GetText(item, "RECEIPT_DETAILS")))
+					nCount++;
+				if (onReceipt != null && !strDeclNo.Equals(""))
+					onReceipt(strDocKind, strInvNo, strDeclNo);
+			}
+			return nCount;
+		}
+
+		private static System.String GetText(System.Xml.XmlNode node, System.String strName)
+		{
+			System.Xml.XmlNode child = node.SelectSingleNode(strName);
+			return child == null ? "" : child.InnerText;
 		}
 	} //~ End of class CommSmtpPop3
 }

@@ -619,12 +619,37 @@ namespace telberix
 
 		private void DlgCommInfo_Closed(object sender, System.EventArgs e)
 		{
-			throw new System.NotImplementedException();
+			timerShow.Enabled = false;
 		}
 
+		/// <summary>
+		/// Asks the licence server for this enterprise's licence ("0;licence" or "code;reason")
+		/// and saves it as the licence file; a refusal goes to the error tab.
+		/// </summary>
 		private int downloadLicense()
 		{
-			throw new System.NotImplementedException();
+			string strReply;
+			try
+			{
+				telberix.webservice.WebReference.LicenseService service = new telberix.webservice.WebReference.LicenseService();
+				service.Url = GlobalFunc.getPrivateProfilestring("Comm", "LicenseServiceUrl", GlobalParam.strParamFile);
+				service.Timeout = GlobalParam.iWebServiceTimeOut;
+				strReply = service.downloadLicense(GlobalFunc.getPrivateProfilestring("RegInfo", "CorpCode", GlobalParam.strRegFile), GlobalParam.GetCorpPassword());
+			}
+			catch (System.Exception ex)
+			{
+				strReply = "-1;" + ex.Message;
+			}
+			int nPos = strReply.IndexOf(';');
+			if (!strReply.StartsWith("0"))
+			{
+				int nCode = -1;
+				int.TryParse(nPos < 0 ? strReply : strReply.Substring(0, nPos), out nCode);
+				showError(nCode, nPos < 0 ? strReply : strReply.Substring(nPos + 1), "下载License");
+				return nCode == 0 ? -1 : nCode;
+			}
+			File.WriteAllText(GlobalParam.strLicenseFile, strReply.Substring(nPos + 1));
+			return 0;
 		}
     }
 }

@@ -140,14 +140,47 @@ namespace telberix
 			return base.MemberwiseClone();
 		}
 
+		/// <summary>
+		/// Lists the other modules that have saved settings, by their names in the host's module
+		/// list.
+		/// </summary>
 		private void InitData()
 		{
-			throw new System.NotImplementedException();
+			stmt.setCommandText("SELECT ModuleID FROM Comm_Param WHERE ModuleID <> ? ORDER BY ModuleID");
+			rtst = stmt.execute(new object[] { strModuleID });
+			while (!rtst.getEOF())
+			{
+				System.String strID = rtst.getField(0).getString();
+				System.String strName = strID;
+				java.util.Vector modules = GlobalParam.getModuleList();
+				for (int i = 0; i < modules.size(); i++)
+				{
+					ModuleInfoStruct module = (ModuleInfoStruct) modules.elementAt(i);
+					if (module.ModuleID.Equals(strID))
+						strName = module.ModuleName;
+				}
+				moduleidlist.Add(strID);
+				modulenamelist.Add(strName);
+				listBox1.Items.Add(strName);
+				rtst.moveNext();
+			}
+			rtst.close();
 		}
 
+		/// <summary>
+		/// Hands the chosen module to the settings dialog and closes; with none chosen it says so
+		/// and stays open.
+		/// </summary>
 		private void btnOK_Click(object sender, System.EventArgs e)
 		{
-			throw new System.NotImplementedException();
+			if (listBox1.SelectedIndex < 0)
+			{
+				System.Windows.Forms.MessageBox.Show(this, "请选择复制来源业务模块！", "提示信息", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
+				return;
+			}
+			fatherForm.copymoduleid = (System.String) moduleidlist[listBox1.SelectedIndex];
+			this.DialogResult = System.Windows.Forms.DialogResult.OK;
+			this.Close();
 		}
 	}
 }

@@ -1791,24 +1791,145 @@ namespace telberix
 			this.txtPassWord.Enabled = this.chkBoxRH.Checked;
 		}
 
+		/// <summary>
+		/// Fills the template lists from Comm_ConfigTemplate and puts the settings saved for the
+		/// module into the fields; with none saved the fields stay as they are.
+		/// </summary>
 		private void initData(string DocType)
 		{
-			throw new System.NotImplementedException();
+			fillTemplates(comboBoxConfigTemp, "0");
+			fillTemplates(cbxServiceOrgCode, "1");
+			fillTemplates(comboxRH, "2");
+			CommParam param = CommParam.Load(DocType);
+			if (param != null)
+			{
+				selectItem(comboBoxConfigTemp, param.CommType.Equals("0") ? param.Platform : "");
+				selectItem(cbxServiceOrgCode, param.CommType.Equals("1") ? param.Platform : "");
+				selectItem(comboxRH, param.CommType.Equals("2") ? param.Platform : "");
+				txtSmtp.Text = param.SmtpServer;
+				txtSmtpPort.Text = param.SmtpPort;
+				cbSmtpEsmtp.Checked = param.IsEsmtp.Equals("1");
+				cbSmtpSSL.Checked = param.SmtpSSL.Equals("1");
+				txtPop3.Text = param.Pop3Server;
+				txtPop3Port.Text = param.Pop3Port;
+				cbPop3Encry.Checked = param.IsApop.Equals("1");
+				cbPop3SSL.Checked = param.Pop3SSL.Equals("1");
+				txtMailboxAddr.Text = param.MailAddr;
+				txtMailboxUser.Text = param.MailUser;
+				txtMailboxPass.Text = param.MailPass;
+				txtTimeout.Text = param.TimeOut;
+				cbkHangUp.Checked = param.HangUp.Equals("1");
+				txtAutoComm.Text = param.AutoComm;
+				if (param.CommType.Equals("1"))
+				{
+					txtItownsSend.Text = param.SendUrl;
+					txtItownsRecieve.Text = param.ReceiveUrl;
+				}
+				else if (param.CommType.Equals("2"))
+				{
+					txtRHSend.Text = param.SendUrl;
+					txtRHRecieve.Text = param.ReceiveUrl;
+				}
+				chkBoxRH.Checked = param.UseAccount.Equals("1");
+				txtName.Text = param.AccountName;
+				txtPassWord.Text = param.AccountPass;
+				checkBoxKeyAuth.Checked = param.KeyAuth.Equals("1");
+				checkBoxSign.Checked = param.IsSign.Equals("1");
+				cobCommType.SelectedIndex = CommParam.toInt(param.CommType, 0);
+			}
+			InitIrdexConfigToUI();
 		}
 
+		private void fillTemplates(ComboBox cbxTemplate, string strAgreementID)
+		{
+			cbxTemplate.Items.Clear();
+			stmt.setCommandText("SELECT Description FROM Comm_ConfigTemplate WHERE AgreementID = ? ORDER BY ID");
+			rtst = stmt.execute(new object[] { strAgreementID });
+			while (!rtst.getEOF())
+			{
+				cbxTemplate.Items.Add(GlobalFunc.getCorrectValue(rtst.getField(0).getString()));
+				rtst.moveNext();
+			}
+			rtst.close();
+		}
+
+		private static void selectItem(ComboBox cbxList, string strItem)
+		{
+			int nIndex = cbxList.Items.IndexOf(strItem);
+			if (nIndex >= 0)
+				cbxList.SelectedIndex = nIndex;
+		}
+
+		/// <summary>
+		/// Copies the chosen mail template's servers, ports and flags into the fields.
+		/// </summary>
 		private void comboBoxConfigTemp_SelectedValueChanged(object sender, System.EventArgs e)
 		{
-			throw new System.NotImplementedException();
+			stmt.setCommandText("SELECT SmtpServer, SmtpPort, IsEsmtp, SmtpSSL, Pop3Server, Pop3Port, IsApop, Pop3SSL FROM Comm_ConfigTemplate WHERE AgreementID = '0' AND Description = ?");
+			rtst = stmt.execute(new object[] { comboBoxConfigTemp.Text });
+			if (!rtst.getEOF())
+			{
+				txtSmtp.Text = GlobalFunc.getCorrectValue(rtst.getField(0).getString());
+				txtSmtpPort.Text = GlobalFunc.getCorrectValue(rtst.getField(1).getString());
+				cbSmtpEsmtp.Checked = "1".Equals(rtst.getField(2).getString());
+				cbSmtpSSL.Checked = "1".Equals(rtst.getField(3).getString());
+				txtPop3.Text = GlobalFunc.getCorrectValue(rtst.getField(4).getString());
+				txtPop3Port.Text = GlobalFunc.getCorrectValue(rtst.getField(5).getString());
+				cbPop3Encry.Checked = "1".Equals(rtst.getField(6).getString());
+				cbPop3SSL.Checked = "1".Equals(rtst.getField(7).getString());
+			}
+			rtst.close();
 		}
 
+		/// <summary>
+		/// Signs on to the POP3 server with the entered settings and off again.
+		/// </summary>
 		private void btnSmtpTest_Click(object sender, System.EventArgs e)
 		{
-			throw new System.NotImplementedException();
+			CommPop3 pop3 = new CommPop3(txtPop3.Text.Trim(), CommParam.toInt(txtPop3Port.Text, 110), txtMailboxUser.Text.Trim(), txtMailboxPass.Text, CommParam.toInt(txtTimeout.Text, 40), cbPop3Encry.Checked, getSSLCheckStatus(cbPop3SSL).Equals("1"), getCheckStatus(checkBoxKeyAuth));
+			int nRet = pop3.MailSignOn();
+			pop3.MailSignOff();
+			if (nRet == 0)
+				System.Windows.Forms.MessageBox.Show(this, "邮箱服务器连接测试成功！", "提示信息", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
+			else
+				System.Windows.Forms.MessageBox.Show(this, "邮箱服务器连接测试失败：" + pop3.errDetail, "提示信息", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
 		}
 
+		/// <summary>
+		/// Saves every field into the module's Comm_Param row once checkData passes.
+		/// </summary>
 		private void btnOk_Click(object sender, System.EventArgs e)
 		{
-			throw new System.NotImplementedException();
+			if (!checkData())
+				return;
+			CommParam param = new CommParam();
+			param.ModuleID = strDocType;
+			param.CommType = strIsWebservice;
+			param.Platform = strPlatfrom;
+			param.SmtpServer = txtSmtp.Text.Trim();
+			param.SmtpPort = txtSmtpPort.Text.Trim();
+			param.IsEsmtp = getCheckStatus(cbSmtpEsmtp);
+			param.SmtpSSL = getSSLCheckStatus(cbSmtpSSL);
+			param.Pop3Server = txtPop3.Text.Trim();
+			param.Pop3Port = txtPop3Port.Text.Trim();
+			param.IsApop = getCheckStatus(cbPop3Encry);
+			param.Pop3SSL = getSSLCheckStatus(cbPop3SSL);
+			param.MailAddr = txtMailboxAddr.Text.Trim();
+			param.MailUser = txtMailboxUser.Text.Trim();
+			param.MailPass = txtMailboxPass.Text;
+			param.TimeOut = txtTimeout.Text.Trim();
+			param.HangUp = getCheckStatus(cbkHangUp);
+			param.AutoComm = txtAutoComm.Text.Trim();
+			param.SendUrl = strWebserviceSendURL;
+			param.ReceiveUrl = strWebserviceReceiveUrl;
+			param.UseAccount = getCheckStatus(chkBoxRH);
+			param.AccountName = txtName.Text.Trim();
+			param.AccountPass = txtPassWord.Text;
+			param.KeyAuth = getSSLCheckStatus(checkBoxKeyAuth);
+			param.IsSign = getCheckStatus(checkBoxSign);
+			param.Save();
+			this.DialogResult = DialogResult.OK;
+			this.Close();
 		}
 	}
 }

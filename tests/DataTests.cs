@@ -14,7 +14,7 @@ namespace Tests
 		[Fact]
 		public void FirstConnectionCreatesTheTablesAndUsesUpTheScripts()
 		{
-			Assert.Equal("0", Env.Value("SELECT count(*) FROM Comm_Param"));
+			Assert.Equal("15", Env.Value("SELECT count(*) FROM sqlite_master WHERE type = 'table' AND name <> 'T_Upd'"));
 			Assert.Equal("1", Env.Value("SELECT count(*) FROM Comm_ConfigTemplate WHERE AgreementID = '0'"));
 			Assert.Empty(Directory.GetFiles(Path.Combine(Env.Dir, "dbscript")));
 		}

@@ -92,3 +92,20 @@ namespace Tests
 		}
 	}
 }
+
+namespace Tests
+{
+	public static class Priv
+	{
+		/// <summary>A private field's value, for reading what a dialog logged.</summary>
+		public static object Get(object o, string name)
+		{
+			return o.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(o);
+		}
+
+		public static object Call(object o, string name, params object[] args)
+		{
+			return o.GetType().GetMethod(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(o, args);
+		}
+	}
+}

@@ -15,12 +15,16 @@ if [ -n "$need" ]; then
 fi
 
 export MONO_IOMAP=all
+xvfb=""
+mailroot=$(mktemp -d /tmp/telberix-mail.XXXXXX)
+trap '[ -n "$xvfb" ] && kill $xvfb 2>/dev/null; bash "$here/mail/stop.sh" "$mailroot"' EXIT
 if [ -z "${DISPLAY:-}" ]; then
 	Xvfb :97 -screen 0 1024x768x24 -nolisten tcp >/dev/null 2>&1 &
 	xvfb=$!
 	export DISPLAY=:97
-	trap 'kill $xvfb 2>/dev/null' EXIT
 	sleep 1
 fi
+bash "$here/mail/start.sh" "$mailroot" || exit 1
+export TELBERIX_MAILROOT=$mailroot
 
 cd "$root" && dotnet test tests/Tests.csproj "$@"

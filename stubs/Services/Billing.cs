@@ -1,5 +1,5 @@
-// Stand-in for the fee (billing) service and the payment client: billing services are not
-// rebuilt. The fee service answers unpaid; only a test's own call to setPaid makes it answer
+// Stand-in for the fee (billing) service, the payment client, the licence server and the upgrade
+// server: none is rebuilt. The licence server always refuses; the upgrade server has nothing newer. The fee service answers unpaid; only a test's own call to setPaid makes it answer
 // paid. Replies keep the "code;balance;message" and "code;detail" forms the callers parse.
 namespace telberix.webservice.WebReference
 {
@@ -29,6 +29,18 @@ namespace telberix.webservice.WebReference
 		public string postBillDatav2(string corpCode, string corpPass, string moduleId, string billId, string billNo, string receiveCode, string sendState, string mail, string orgCode, string aplName, string regNo, string aplDate, string contractNo)
 		{
 			return bPaid ? "0;" : "-2001;未缴费";
+		}
+	}
+
+	/// <summary>Stand-in for the licence server: it always refuses.</summary>
+	public class LicenseService
+	{
+		public string Url;
+		public int Timeout;
+
+		public string downloadLicense(string corpCode, string corpPass)
+		{
+			return "-3001;License服务器拒绝下载";
 		}
 	}
 
