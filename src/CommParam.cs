@@ -56,6 +56,22 @@ namespace telberix
 		}
 
 		/// <summary>
+		/// The settings of the module the dialog names, when they are complete for the mail
+		/// platform or (bWebService) for a web service platform; otherwise null, and the
+		/// dialog's error tab says what is missing.
+		/// </summary>
+		public static CommParam LoadFor(DlgCommInfo DispForm, bool bWebService)
+		{
+			CommParam param = Load(DispForm != null ? DispForm.getName() : "");
+			bool bComplete = param != null && (bWebService
+				? !param.SendUrl.Equals("") && !param.ReceiveUrl.Equals("")
+				: !param.SmtpServer.Equals("") && !param.Pop3Server.Equals("") && !param.MailAddr.Equals(""));
+			if (!bComplete && DispForm != null)
+				DispForm.showError(-1, bWebService ? "没有设置Webservice申报和回执地址，请在通信设置中设置" : "没有设置SMTP/POP3通信参数，请在通信设置中设置邮箱服务器和帐号", "读取通信参数");
+			return bComplete ? param : null;
+		}
+
+		/// <summary>
 		/// Replaces the module's row with these settings.
 		/// </summary>
 		public virtual void Save()

@@ -1059,14 +1059,9 @@ namespace telberix
 		*************************************************************/
 		public virtual int InitComm()
 		{
-			CommParam param = CommParam.Load(DispForm != null ? DispForm.getName() : "");
-			if (param == null || param.SmtpServer.Equals("") || param.Pop3Server.Equals("") || param.MailAddr.Equals(""))
-			{
-				errDetail = "没有设置SMTP/POP3通信参数，请在通信设置中设置邮箱服务器和帐号";
-				if (DispForm != null)
-					DispForm.showError(-1, errDetail, "读取通信参数");
+			CommParam param = CommParam.LoadFor(DispForm, false);
+			if (param == null)
 				return -1;
-			}
 			strSmtpIp = param.SmtpServer;
 			nSmtpPort = CommParam.toInt(param.SmtpPort, 25);
 			strPop3Ip = param.Pop3Server;

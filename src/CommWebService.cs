@@ -91,6 +91,7 @@ namespace telberix
 
 				MsgStruct m = new MsgStruct(); //Storing current messages
 				m.DocType = strDocType;
+				m.EntNo = strEntNo;
 
 				string strMessage = rtst.getField("SENDCONTENT").getString();
 				if (strMessage == null) strMessage = "";
@@ -708,34 +709,54 @@ namespace telberix
 		} //scanTableTempFee
 
 
+		/// <summary>
+		/// Loads the module's send and receive URLs and the key-auth and sign flags.
+		/// </summary>
 		public virtual int InitComm()
 		{
-			throw new System.NotImplementedException();
+			CommParam param = CommParam.LoadFor(DispForm, true);
+			if (param == null)
+				return -1;
+			strDeclServiceUrl = param.SendUrl;
+			strRspServiceUrl = param.ReceiveUrl;
+			isSSL = param.KeyAuth;
+			isSing = param.IsSign;
+			return 0;
 		}
 
 		public virtual int SendData()
 		{
-			throw new System.NotImplementedException();
+			java.util.Vector vecMsg = GetSendList();
+			bool bFee = GlobalParam.getLicense().strSoftwareType.Equals("1");
+			if (bFee && vecMsg.size() > 0)
+			{
+				errCode = queryBillState(CommWebDeclare.DocKinds(vecMsg));
+				if (errCode < 0)
+					return errCode;
+			}
+			return CommWebDeclare.SendAll(DispForm, stmt, vecMsg, strDeclServiceUrl,
+				delegate(MsgStruct msg, string reply) { return parseRetXML(reply, msg.EntNo, msg.DocType, new CServerSN()); },
+				delegate(MsgStruct msg) { if (bFee) sendFeeData(CommBill.getModuleID(msg.DocType), "", msg.EntNo, "", "", "1", "", "", "", "", "", "", "", ""); });
 		}
 
 		public virtual int ReceiveData()
 		{
-			throw new System.NotImplementedException();
+			return CommWebDeclare.Receive(DispForm, strRspServiceUrl, parseMsgXMLFile);
 		}
 
 		private void SaveServiceSN(string inv_no, string DocType, string strServerSN)
 		{
-			throw new System.NotImplementedException();
+			CommBill.SaveDeclNo(stmt, inv_no, DocType, strServerSN);
 		}
 
 		private bool updateRspTable(string DECL_NO, string RECEIPT_CODES, string RECEIPT_DATE, string DECL_GET_NO, string RECEIPT_DETAILS)
 		{
-			throw new System.NotImplementedException();
+			return CommBill.SaveReceipt(stmt, DECL_NO, RECEIPT_CODES, RECEIPT_DATE, DECL_GET_NO, RECEIPT_DETAILS);
 		}
 
 		private string BalanceAlert(string strBalance)
 		{
-			throw new System.NotImplementedException();
+			return CommWebDeclare.BalanceAlert(strBalance);
 		}
 	} //CommWebService
 }

@@ -1,0 +1,113 @@
+using telberix;
+using Xunit;
+
+namespace Tests
+{
+	public class WebServiceTests
+	{
+		public WebServiceTests()
+		{
+			Env.Init();
+			Env.Sql("DELETE FROM COMM_INFOSMTPPOP3");
+			Env.Sql("DELETE FROM Comm_Receipt");
+		}
+
+		/// <summary>Settings of comm type 1 or 2 for module10 on a platform of its own.</summary>
+		private static void Settings(string type)
+		{
+			string url = "http://127.0.0.1:8090/" + System.Guid.NewGuid().ToString("N");
+			new CommParam { ModuleID = "module10", CommType = type, SendUrl = url, ReceiveUrl = url }.Save();
+		}
+
+		private static CommInterface Transport(string type, DlgCommInfo dlg)
+		{
+			return type == "1" ? (CommInterface)new CommWebService(dlg) : new CommJABWebService(dlg);
+		}
+
+		[Theory]
+		[InlineData("1")]
+		[InlineData("2")]
+		public void SentBillsGetNumbersAndTheirReceiptsComeBackOnce(string type)
+		{
+			Settings(type);
+			MailTests.Outbox("CHECK_OUT", "W1" + type, "<?xml version=\"1.0\"?><DECL/>");
+			MailTests.Outbox("CHECK_IN", "W2" + type, "EDI");
+			using (var dlg = MailTests.Dialog("module10"))
+			{
+				var comm = Transport(type, dlg);
+				Assert.Equal(0, comm.InitComm());
+				Assert.Equal(0, comm.SendData());
+				Assert.Equal(0, comm.ReceiveData());
+				Assert.Equal("2", comm.Get_strRspCount());
+				Assert.Equal(0, comm.ReceiveData());
+				Assert.Equal("0", comm.Get_strRspCount());
+			}
+			string declNo = Env.Value("SELECT Decl_no FROM Ciq_Out_Apl WHERE Inv_no = ?", "W1" + type);
+			Assert.StartsWith("D", declNo);
+			Assert.NotNull(Env.Value("SELECT Decl_no FROM Ciq_In_Apl WHERE Inv_no = ?", "W2" + type));
+			Assert.Equal("U01EW1" + type, Env.Value("SELECT DECL_GET_NO FROM Comm_Receipt WHERE DECL_NO = ?", declNo));
+			Assert.Equal("2", Env.Value("SELECT count(*) FROM Comm_Receipt"));
+			Assert.Equal("0", Env.Value("SELECT count(*) FROM COMM_INFOSMTPPOP3"));
+			Assert.Equal("2", Env.Value("SELECT SendFlag FROM Ciq_In_Apl WHERE Inv_no = ?", "W2" + type));
+		}
+
+		[Theory]
+		[InlineData("1")]
+		[InlineData("2")]
+		public void RefusedDeclarationStaysInTheOutbox(string type)
+		{
+			Settings(type);
+			MailTests.Outbox("CHECK_OUT", "WE" + type, "");
+			using (var dlg = MailTests.Dialog("module10"))
+			{
+				var comm = Transport(type, dlg);
+				comm.InitComm();
+				Assert.True(comm.SendData() < 0);
+				Assert.Contains("-101", (string)Priv.Get(dlg, "strError"));
+			}
+			Assert.Equal("1", Env.Value("SELECT count(*) FROM COMM_INFOSMTPPOP3"));
+		}
+
+		[Theory]
+		[InlineData("1")]
+		[InlineData("2")]
+		public void MissingUrlsStopInitComm(string type)
+		{
+			new CommParam { ModuleID = "module10", CommType = type, SendUrl = "http://127.0.0.1:8090/x" }.Save();
+			using (var dlg = MailTests.Dialog("module10"))
+			{
+				Assert.Equal(-1, Transport(type, dlg).InitComm());
+				Assert.Contains("Webservice", (string)Priv.Get(dlg, "strError"));
+			}
+		}
+
+		[Fact]
+		public void GetCodeTakesTheTextInTheLastBrackets()
+		{
+			Assert.Equal("110000", new CommWebService(null).GetCode("北京(局)(110000)"));
+			Assert.Equal("110000", new CommJABWebService(null).GetCode("北京(局)(110000)"));
+		}
+
+		[Fact]
+		public void ParseMsgXmlSkipsTheSnChild()
+		{
+			var comm = new CommWebService(null);
+			Assert.True(comm.parseMsgXMLFile(Mail.Receipts("P1")));
+			Assert.Equal("1", comm.Get_strRspCount());
+			Assert.Equal("1", Env.Value("SELECT count(*) FROM Comm_Receipt"));
+		}
+
+		[Theory]
+		[InlineData("1")]
+		[InlineData("2")]
+		public void DialogExchangeOverAWebService(string type)
+		{
+			Settings(type);
+			new CommParam { ModuleID = "module12", CommType = type, SendUrl = CommParam.Load("module10").SendUrl, ReceiveUrl = CommParam.Load("module10").ReceiveUrl }.Save();
+			MailTests.Outbox("CHECK_PACK", "WP" + type, "<?xml version=\"1.0\"?><PACK/>");
+			string log = MailTests.Exchange(MailTests.Dialog("module12"));
+			Assert.Contains("收到1条回执信息", log);
+			Assert.NotNull(Env.Value("SELECT Decl_no FROM Ciq_Pack_Apl WHERE Inv_no = ?", "WP" + type));
+		}
+	}
+}
