@@ -59,6 +59,9 @@ namespace telberix
 		private bool bApproved;
 		private CommPackPost packPost = null;
 
+		// 邮件收发: sending and the receive steps are those of CommSmtpPop3
+		private CommSmtpPop3 mail = null;
+
 		private string MessageData;
 		private string Operater;
 		private string DocType;
@@ -100,6 +103,9 @@ namespace telberix
 		    bApproved = GlobalFunc.getSwitchState("TELBERIX", "Approved", false);
 		    if( bApproved == true)
 		       packPost = new CommPackPost(this, DispForm );
+			mail = new CommSmtpPop3( DispForm );
+			mail.onBillSent = PostWoodPack;
+			mail.onReceipt = PostFillUp;
 		}
 
 		//-------------------------------------------------------------------------
@@ -812,9 +818,49 @@ namespace telberix
 			}
 
 			//-------------------------------------------------------------------------
+			/// <summary>
+			/// The platform's answer, &lt;result&gt;&lt;code&gt;..&lt;/code&gt;&lt;message&gt;..&lt;/message&gt;&lt;/result&gt;: true
+			/// for code 0, otherwise its message goes to the dialog.
+			/// </summary>
 			private bool parseRsp(string strRsp, string strDocKind)
 			{
-				throw new System.NotImplementedException();
+				string strCode = "";
+				string strMessage = strRsp;
+				try
+				{
+					XmlDocument doc = new XmlDocument();
+					doc.XmlResolver = null;
+					doc.LoadXml( strRsp );
+					XmlNode node = doc.SelectSingleNode( "result/code" );
+					strCode = node == null ? "" : node.InnerText.Trim();
+					node = doc.SelectSingleNode( "result/message" );
+					strMessage = node == null ? "" : node.InnerText;
+				}
+				catch( XmlException )
+				{
+				}
+				if( strCode.Equals("0") )
+					return true;
+				int nCode;
+				if( !int.TryParse( strCode, out nCode ) || nCode == 0 )
+					nCode = -1;
+				if( DispForm != null )
+					DispForm.showError( nCode, strMessage, "木质包装报检(" + strDocKind + ")" );
+				return false;
+			}
+
+			/// <summary>
+			/// Posts a bill's wood-package XML; once the platform takes it, the outbox row's copy
+			/// is cleared.
+			/// </summary>
+			public virtual int PostWoodPack( string strInvNo, string strDocKind, string strWoodPackXml )
+			{
+				int nRet = SendData( strWoodPackXml, strDocKind );
+				if( nRet == 0 )
+					DeleteWoodPackXml( strInvNo, strDocKind );
+				if( DispForm != null )
+					DispForm.showMessage( "单据" + strInvNo + "木质包装报检数据发送" + ( nRet == 0 ? "成功" : "失败" ) );
+				return nRet;
 			}
 
 			private void DeleteWoodPackXml( string strInvNo, string strDocKind )
@@ -877,37 +923,69 @@ namespace telberix
 
 		public virtual int InitComm()
 		{
-			throw new System.NotImplementedException();
+			errCode = mail.InitComm();
+			if( errCode == 0 )
+				mail.CopyPop3Settings( out strPop3Ip, out nPop3Port, out strUser, out strPass, out nTimeOut, out bApop, out bPop3SSL, out isKeyAuth );
+			return errCode;
 		}
 
 		public virtual int SendData()
 		{
-			throw new System.NotImplementedException();
+			return mail.SendData();
 		}
 
-		private int DownloadList(CommPop3 comPop3)
+		private int DownloadList( CommPop3 commPop3 )
 		{
-			throw new System.NotImplementedException();
+			return mail.DownloadList( commPop3 );
 		}
 
-		private int DownloadData(CommPop3 comPop3)
+		private int DownloadData( CommPop3 commPop3 )
 		{
-			throw new System.NotImplementedException();
+			return mail.DownloadData( commPop3 );
 		}
 
-		private int HandleRecvList(CommPop3 comPop3)
+		private int HandleRecvList( CommPop3 commPop3 )
 		{
-			throw new System.NotImplementedException();
+			errCode = mail.HandleRecvList( commPop3 );
+			errDetail = mail.errDetail;
+			return errCode;
 		}
 
 		private void ClearRecvList()
 		{
-			throw new System.NotImplementedException();
+			mail.ClearRecvList();
 		}
 
 		private int HandleRecvData()
 		{
-			throw new System.NotImplementedException();
+			errCode = mail.HandleRecvData();
+			strRspCount = mail.Get_strRspCount();
+			return errCode;
+		}
+
+		/// <summary>
+		/// A sent bill whose goods hold wood packaging, or whose outbox row has WoodPackXml,
+		/// posts that XML to the wood-package platform; a refused post keeps the row.
+		/// </summary>
+		private bool PostWoodPack( string strDocKind, string strInvNo, string strWoodPackXml )
+		{
+			if( packPost != null && ( IsFindBill( strDocKind, strInvNo ) || !strWoodPackXml.Equals("") ) )
+				return packPost.PostWoodPack( strInvNo, strDocKind, strWoodPackXml ) == 0;
+			return true;
+		}
+
+		/// <summary>
+		/// A receipt that gives a declaration number for a bill with wood packaging posts the
+		/// fill-up of that number.
+		/// </summary>
+		private void PostFillUp( string strDocKind, string strInvNo, string strDeclNo )
+		{
+			if( packPost == null || !IsFindBill( strDocKind, strInvNo ) )
+				return;
+			string strOrgCode = GetOrgCode( CommBill.getModuleID( strDocKind ), strInvNo );
+			int nRet = packPost.SendData( GetRegNo( strDocKind, strInvNo ), strInvNo, strDocKind, "", strOrgCode, strDeclNo );
+			if( DispForm != null )
+				DispForm.showMessage( "单据" + strInvNo + "木质包装报检号回填" + ( nRet == 0 ? "成功" : "失败" ) );
 		}
 	}
 }

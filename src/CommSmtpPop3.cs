@@ -1045,11 +1045,11 @@ namespace telberix
 		private java.util.Vector vecRecvList = new java.util.Vector();
 
 		/// <summary>
-		/// Called after each bill is sent (kind, inv_no, WoodPackXml) and for each receipt that
-		/// carries a declaration number (kind, inv_no, decl_no); the wood-package transport hooks
-		/// its post in here.
+		/// Called once a bill's mail is sent (kind, inv_no, WoodPackXml; false keeps the row in
+		/// the outbox) and for each receipt that carries a declaration number (kind, inv_no,
+		/// decl_no); the wood-package transport hooks its posts in here.
 		/// </summary>
-		internal System.Action<System.String, System.String, System.String> onBillSent = null;
+		internal System.Func<System.String, System.String, System.String, bool> onBillSent = null;
 		internal System.Action<System.String, System.String, System.String> onReceipt = null;
 
 		/*************************************************************
@@ -1081,11 +1081,18 @@ namespace telberix
 		}
 
 		/// <summary>
-		/// The POP3 client for the loaded settings.
+		/// The loaded POP3 settings, for the wood-package transport's own receive step.
 		/// </summary>
-		internal CommPop3 NewPop3()
+		internal void CopyPop3Settings(out System.String strPop3Ip, out int nPop3Port, out System.String strUser, out System.String strPass, out int nTimeOut, out bool bApop, out bool bPop3SSL, out System.String isKeyAuth)
 		{
-			return new CommPop3(strPop3Ip, nPop3Port, strUser, strPass, nTimeOut, bApop, bPop3SSL, isKeyAuth);
+			strPop3Ip = this.strPop3Ip;
+			nPop3Port = this.nPop3Port;
+			strUser = this.strUser;
+			strPass = this.strPass;
+			nTimeOut = this.nTimeOut;
+			bApop = this.bApop;
+			bPop3SSL = this.bPop3SSL;
+			isKeyAuth = this.isKeyAuth;
 		}
 
 		/*************************************************************
@@ -1126,6 +1133,7 @@ namespace telberix
 					return errCode;
 			}
 
+			int nRet = 0;
 			CommSmtp smtp = new CommSmtp(strSmtpIp, nSmtpPort, strUser, strPass, nTimeOut, bEstp, bSmtpSSL);
 			for (int i = 0; i < vecRows.size(); i++)
 			{
@@ -1156,17 +1164,20 @@ namespace telberix
 						DispForm.showError(errCode, errDetail, "发送数据");
 					return errCode;
 				}
+				if ((System.Object) DispForm != null)
+					DispForm.showProgress(i + 1);
+				if (onBillSent != null && !onBillSent(row[1], row[0], row[5]))
+				{
+					nRet = -7;
+					continue;
+				}
 				CommBill.MarkSent(stmt, row[1], row[0]);
 				if (bFee)
 					sendFeeData(strModuleID, "", row[0], "", "", "1", strOrgMail, strOrgCode, strAplname, strReg_no, strApldate, strContractno, "", "");
-				if (onBillSent != null)
-					onBillSent(row[1], row[0], row[5]);
-				if ((System.Object) DispForm != null)
-					DispForm.showProgress(i + 1);
 			}
 			if ((System.Object) DispForm != null)
 				DispForm.showMessage("发送单据结束");
-			return 0;
+			return nRet;
 		}
 
 		/// <summary>
