@@ -18,7 +18,7 @@ namespace telberix
 		/// Static, so every instance shares the URLs set by the latest init call.
 		/// </summary>
 		private static String _HttpUrl;
-		private static String _UrlIniFile;
+		private static String _UrlIniFile = GlobalParam.getCurrentDir() + "\\telberix\\PDexHttp.ini";
 		private static String _SendMessageUrl;
 		private static String _ReceiveMessageUrl;
 		private static String _ConfirmMessageUrl;
@@ -323,9 +323,41 @@ namespace telberix
 			}
 		}
 
+		/// <summary>
+		/// One request to the platform: the message's headers, its content as the body where
+		/// the method carries one; the platform's answer, or "" when the request fails.
+		/// </summary>
 		public virtual String GetHttpWebData(String strUrl, String strMethod, String strAction, PDexMessage message)
 		{
-			throw new System.NotImplementedException();
+			CommPDexHttp thiss = this;
+			try
+			{
+				HttpWebRequest request = (HttpWebRequest)WebRequest.Create(strUrl);
+				request.Method = strMethod;
+				request.ContentType = message._ContentType;
+				thiss.AddHeaders(request, message);
+				if (!strMethod.Equals("GET"))
+				{
+					byte[] data = Encoding.GetEncoding("GB2312").GetBytes(message._XmlContent);
+					request.ContentLength = data.Length;
+					using (Stream stream = request.GetRequestStream())
+					{
+						stream.Write(data, 0, data.Length);
+					}
+				}
+				using (WebResponse response = request.GetResponse())
+				using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.GetEncoding("GB2312")))
+				{
+					String strAnswer = reader.ReadToEnd();
+					thiss.PrintMessage(strAction + "完成");
+					return strAnswer;
+				}
+			}
+			catch (Exception e)
+			{
+				thiss.PrintMessage(strAction + "失败：" + e.Message);
+				return "";
+			}
 		}
 	} //end of class CommPDexHttp
 } //end of namespace telberix

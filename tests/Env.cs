@@ -25,6 +25,8 @@ namespace Tests
 			Environment.CurrentDirectory = Dir;
 			File.WriteAllText(Path.Combine(Dir, "telberix", "Reg.ini"), "[RegInfo]\r\nCorpCode=3700000001\r\nPassWord_Valid=secret\r\nPrefix=#AB#\r\n");
 			UI.CloseBoxes(() => ClsDataBaseCheck.getConn());
+			StandInServer.Platform.Start(8095);
+			StandInServer.Platform.Users["3700000001"] = "secret";
 		}
 
 		public static void Init() { }

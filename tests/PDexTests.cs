@@ -1,3 +1,4 @@
+using System.Linq;
 using telberix;
 using Xunit;
 
@@ -55,6 +56,72 @@ namespace Tests
 		public void ObjectOfAnotherTypeGivesNull()
 		{
 			Assert.Null(AsunderFactory.AsunderBill(new object(), "4419"));
+		}
+	}
+}
+
+namespace Tests
+{
+	public class PDexHttpTests
+	{
+		private readonly System.Collections.Generic.List<string> printed = new System.Collections.Generic.List<string>();
+
+		public PDexHttpTests()
+		{
+			Env.Init();
+		}
+
+		private CommPDexHttp Client()
+		{
+			return new CommPDexHttp { _PrintMessageOut = new PrintMessageOut(new PDexParseTests.Sink(printed), "Add") };
+		}
+
+		private static void WithFile(string file, string text, System.Action action)
+		{
+			string saved = System.IO.File.ReadAllText(file);
+			if (text == null) System.IO.File.Delete(file); else System.IO.File.WriteAllText(file, text);
+			try { action(); }
+			finally { System.IO.File.WriteAllText(file, saved); }
+		}
+
+		[Fact]
+		public void InitNeedsTheIniAndAPassword()
+		{
+			WithFile(System.IO.Path.Combine(Env.Dir, "telberix", "PDexHttp.ini"), null, () => Assert.False(Client().init()));
+			WithFile(System.IO.Path.Combine(Env.Dir, "telberix", "Reg.ini"), "[RegInfo]\r\nCorpCode=3700000001\r\nPassWord_Valid=\r\n", () => Assert.False(Client().init()));
+		}
+
+		[Fact]
+		public void InitPrintsTheUrlsWithThePasswordMasked()
+		{
+			Assert.True(Client().init());
+			Assert.Equal("发送地址:http://127.0.0.1:8095/pdex/sendMessage?UserName=3700000001&Password=******\r\n", printed[0]);
+			Assert.Equal(3, printed.Count(p => p.Contains("Password=******")));
+		}
+
+		[Fact]
+		public void MessageIsSentReceivedAndConfirmed()
+		{
+			var http = Client();
+			Assert.True(http.init());
+			Assert.True(http.ParseResponseMsg(http.SendData(new PDexMessage { _XmlContent = "<DECL>报检</DECL>" })));
+			Assert.True(http.ParseResponseMsg(http.ReceiveData(new PDexMessage())));
+			Assert.Equal("<DECL>报检</DECL>", http._ResultContent.InnerText);
+			string sn = http._ResultContent.OwnerDocument.SelectSingleNode("Result/Header/SN").InnerText;
+			Assert.True(http.ParseResponseMsg(http.Confirm(new PDexMessage { _SN = sn })));
+			Assert.False(http.ParseResponseMsg(http.ReceiveData(new PDexMessage())));
+		}
+
+		[Fact]
+		public void WrongPasswordGivesAnotherCode()
+		{
+			WithFile(System.IO.Path.Combine(Env.Dir, "telberix", "Reg.ini"), "[RegInfo]\r\nCorpCode=3700000001\r\nPassWord_Valid=wrong\r\n", () =>
+			{
+				var http = Client();
+				Assert.True(http.init());
+				Assert.False(http.ParseResponseMsg(http.SendData(new PDexMessage { _XmlContent = "x" })));
+				Assert.Equal("1001", http._ResultCode);
+			});
 		}
 	}
 }

@@ -8,8 +8,6 @@ namespace Tests
 {
 	public class PackTests
 	{
-		private static readonly System.Net.HttpListener server = Platform.Start(8095);
-
 		public PackTests()
 		{
 			Env.Init();
