@@ -236,14 +236,51 @@ namespace telberix
 			return "0";
 		}
 
+		/// <summary>
+		/// Sends every outbox row to the receiver over the session InitComm created; a sent row
+		/// leaves the outbox and its bill is marked sent.
+		/// </summary>
 		public virtual int SendData()
 		{
-			throw new System.NotImplementedException();
+			if (sess == null || !Conn.isConnected())
+			{
+				if (DispForm != null)
+					DispForm.showError(-1, "没有连接交换平台", "发送数据");
+				return -1;
+			}
+			stmt.setCommandText("SELECT BUSINESSID, BusinessDocKind, SendContent FROM COMM_INFOSMTPPOP3");
+			rtst = stmt.execute();
+			java.util.Vector vecRows = new java.util.Vector();
+			while (!rtst.getEOF())
+			{
+				vecRows.addElement(new System.String[] { telberix.GlobalFunc.getCorrectValue(rtst.getField(0).getString()), telberix.GlobalFunc.getCorrectValue(rtst.getField(1).getString()), telberix.GlobalFunc.getCorrectValue(rtst.getField(2).getString()) });
+				rtst.moveNext();
+			}
+			rtst.close();
+			for (int i = 0; i < vecRows.size(); i++)
+			{
+				System.String[] row = (System.String[]) vecRows.elementAt(i);
+				Ninetowns.Irdex.Client.Message message = new Ninetowns.Irdex.Client.Message();
+				message.To = new Ninetowns.Irdex.Client.Uid(strRevID);
+				message.Body = row[2];
+				try
+				{
+					sess.Send(message);
+				}
+				catch (System.Exception e)
+				{
+					if (DispForm != null)
+						DispForm.showError(-1, e.Message, "发送数据");
+					return -1;
+				}
+				CommBill.MarkSent(stmt, row[1], row[0]);
+			}
+			return 0;
 		}
 
 		private void rc_OnMessage(System.Object sender, Ninetowns.Irdex.Client.Message message)
 		{
-			throw new System.NotImplementedException();
+			java.lang.System.@out.println("From " + message.From.FullUser + " :\r\n\n" + System.DateTime.Now + " 收到" + message.From + " 的消息：\n" + message.Body);
 		}
     }
 }

@@ -189,8 +189,20 @@ namespace telberix
 				this.frmParent = frmParent;
 			}
 			
+			/// <summary>
+			/// Opens the Irdex connection with the form locked, showing each step and the
+			/// outcome.
+			/// </summary>
 			public override void  run()
 			{
+				frmParent.LockForm();
+				frmParent.setProgress(2);
+				frmParent.showMessage("正在连接交换平台");
+				frmParent.showProgress(1);
+				CommIrdexCon.Instance().OpenConnection();
+				frmParent.showProgress(2);
+				frmParent.showMessage(IrdexError.getIrdexDesc(GlobalParam.GetIrdexConnState()));
+				frmParent.UnlockForm();
 			}
 			
 			[com.ms.vjsharp.cor.JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]

@@ -53,11 +53,6 @@ namespace telberix
 				lstTitle.SelectedIndex = 0;
 		}
 
-		public virtual ListBox.ObjectCollection getItems()
-		{
-			return lstTitle.Items;
-		}
-
 		private void lstTitle_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			txtContent.Text = (string)contents[lstTitle.SelectedIndex];

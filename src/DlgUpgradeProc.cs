@@ -46,10 +46,5 @@ namespace telberix
 			}
 			lblInfo.Text = nNewer == 0 ? "当前已是最新版本，无需升级。" : "有" + nNewer + "个模块可以升级。";
 		}
-
-		public virtual string getInfo()
-		{
-			return lblInfo.Text;
-		}
 	}
 }

@@ -55,11 +55,6 @@ namespace telberix
 			}
 		}
 
-		public virtual TextBox[] getFields()
-		{
-			return fields;
-		}
-
 		private static string getConfigFile()
 		{
 			return GlobalParam.getCurrentDir() + "\\IrdexConfig.xml";
@@ -77,7 +72,7 @@ namespace telberix
 		/// Writes each field into the first element of its name, adding the element under the
 		/// root where the file has none.
 		/// </summary>
-		public virtual void btnOk_Click(object sender, System.EventArgs e)
+		private void btnOk_Click(object sender, System.EventArgs e)
 		{
 			XmlDocument doc = loadConfig();
 			for (int i = 0; i < names.Length; i++)

@@ -86,20 +86,20 @@ namespace Tests
 		public void LoadCommTakesOnlyLowerCaseTrueAsProxy(string isProxy, string expected)
 		{
 			string file = Path.Combine(Env.Dir, "IrdexConfig.xml");
-			string saved = File.ReadAllText(file);
+			Env.Sql("INSERT INTO Comm_Depute_Info (IrdexNo, useFlag) VALUES ('REV1', '1')");
 			try
 			{
-				File.WriteAllText(file, saved.Replace("<isProxy>false</isProxy>", "<isProxy>" + isProxy + "</isProxy>"));
-				Env.Sql("INSERT INTO Comm_Depute_Info (IrdexNo, useFlag) VALUES ('REV1', '1')");
-				var config = new ClsCommIRdex();
-				Assert.True(config.loadComm());
-				Assert.Equal(expected, config.strUseProxy);
-				Assert.Equal("REV1", config.strRevID);
-				Assert.Equal("127.0.0.1", config.strServerIP);
+				Env.WithFile(file, File.ReadAllText(file).Replace("<isProxy>false</isProxy>", "<isProxy>" + isProxy + "</isProxy>"), () =>
+				{
+					var config = new ClsCommIRdex();
+					Assert.True(config.loadComm());
+					Assert.Equal(expected, config.strUseProxy);
+					Assert.Equal("REV1", config.strRevID);
+					Assert.Equal("127.0.0.1", config.strServerIP);
+				});
 			}
 			finally
 			{
-				File.WriteAllText(file, saved);
 				Env.Sql("DELETE FROM Comm_Depute_Info");
 			}
 		}

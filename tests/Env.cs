@@ -38,6 +38,15 @@ namespace Tests
 				File.Copy(f, Path.Combine(to, Path.GetFileName(f)), true);
 		}
 
+		/// <summary>Runs the action with the file's text replaced (or the file removed, for null).</summary>
+		public static void WithFile(string file, string text, Action action)
+		{
+			string saved = File.ReadAllText(file);
+			if (text == null) File.Delete(file); else File.WriteAllText(file, text);
+			try { action(); }
+			finally { File.WriteAllText(file, saved); }
+		}
+
 		public static void Sql(string sql, params object[] args)
 		{
 			var cmd = new com.ms.wfc.data.Command();
@@ -91,6 +100,17 @@ namespace Tests
 			try { action(); }
 			finally { timer.Stop(); timer.Dispose(); }
 			return texts;
+		}
+
+		/// <summary>Shows a dialog modally and closes it once done() holds.</summary>
+		public static void ShowUntil(Form dlg, Func<bool> done)
+		{
+			using (var timer = new Timer { Interval = 200 })
+			{
+				timer.Tick += delegate { if (done()) dlg.Close(); };
+				timer.Start();
+				dlg.ShowDialog();
+			}
 		}
 	}
 }

@@ -184,15 +184,7 @@ namespace Tests
 		{
 			using (dlg)
 			{
-				var timer = new System.Windows.Forms.Timer { Interval = 200 };
-				timer.Tick += delegate
-				{
-					if (((string)Priv.Get(dlg, "strTask")).Contains("条回执信息"))
-						dlg.Close();
-				};
-				timer.Start();
-				dlg.ShowDialog();
-				timer.Dispose();
+				UI.ShowUntil(dlg, () => ((string)Priv.Get(dlg, "strTask")).Contains("条回执信息"));
 				return (string)Priv.Get(dlg, "strTask") + (string)Priv.Get(dlg, "strError");
 			}
 		}

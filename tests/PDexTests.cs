@@ -76,19 +76,11 @@ namespace Tests
 			return new CommPDexHttp { _PrintMessageOut = new PrintMessageOut(new PDexParseTests.Sink(printed), "Add") };
 		}
 
-		private static void WithFile(string file, string text, System.Action action)
-		{
-			string saved = System.IO.File.ReadAllText(file);
-			if (text == null) System.IO.File.Delete(file); else System.IO.File.WriteAllText(file, text);
-			try { action(); }
-			finally { System.IO.File.WriteAllText(file, saved); }
-		}
-
 		[Fact]
 		public void InitNeedsTheIniAndAPassword()
 		{
-			WithFile(System.IO.Path.Combine(Env.Dir, "telberix", "PDexHttp.ini"), null, () => Assert.False(Client().init()));
-			WithFile(System.IO.Path.Combine(Env.Dir, "telberix", "Reg.ini"), "[RegInfo]\r\nCorpCode=3700000001\r\nPassWord_Valid=\r\n", () => Assert.False(Client().init()));
+			Env.WithFile(System.IO.Path.Combine(Env.Dir, "telberix", "PDexHttp.ini"), null, () => Assert.False(Client().init()));
+			Env.WithFile(System.IO.Path.Combine(Env.Dir, "telberix", "Reg.ini"), "[RegInfo]\r\nCorpCode=3700000001\r\nPassWord_Valid=\r\n", () => Assert.False(Client().init()));
 		}
 
 		[Fact]
@@ -115,7 +107,7 @@ namespace Tests
 		[Fact]
 		public void WrongPasswordGivesAnotherCode()
 		{
-			WithFile(System.IO.Path.Combine(Env.Dir, "telberix", "Reg.ini"), "[RegInfo]\r\nCorpCode=3700000001\r\nPassWord_Valid=wrong\r\n", () =>
+			Env.WithFile(System.IO.Path.Combine(Env.Dir, "telberix", "Reg.ini"), "[RegInfo]\r\nCorpCode=3700000001\r\nPassWord_Valid=wrong\r\n", () =>
 			{
 				var http = Client();
 				Assert.True(http.init());

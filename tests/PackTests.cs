@@ -80,10 +80,7 @@ namespace Tests
 		[Fact]
 		public void EmptyUrlIsRefusedBeforePosting()
 		{
-			string ini = Path.Combine(Env.Dir, "module10", "PackUrl.ini");
-			string saved = File.ReadAllText(ini);
-			File.WriteAllText(ini, "[PackUrl]\r\nSendUrl=\r\n");
-			try
+			Env.WithFile(Path.Combine(Env.Dir, "module10", "PackUrl.ini"), "[PackUrl]\r\nSendUrl=\r\n", () =>
 			{
 				using (var dlg = MailTests.Dialog("module10"))
 				{
@@ -91,11 +88,7 @@ namespace Tests
 					Assert.Equal(-1, post.SendData("<wood/>", "CHECK_OUT"));
 					Assert.Contains("10011", (string)Priv.Get(dlg, "strError"));
 				}
-			}
-			finally
-			{
-				File.WriteAllText(ini, saved);
-			}
+			});
 			Assert.Empty(Platform.Accepted);
 		}
 	}
