@@ -167,6 +167,33 @@ namespace Tests
 		}
 
 		[Fact]
+		public void PaidFeeServiceLetsBilledBillsGoAndTakesTheirFees()
+		{
+			Mail.Settings("module10");
+			Outbox("CHECK_OUT", "F2", "x");
+			Env.Sql("DELETE FROM Ciqs_TMP_Fee");
+			GlobalParam.getLicense().strSoftwareType = "1";
+			telberix.webservice.WebReference.RemoteDataControlService.setPaid(true);
+			try
+			{
+				using (var dlg = Dialog("module10"))
+				{
+					var comm = new CommSmtpPop3(dlg);
+					comm.InitComm();
+					Assert.Equal(0, comm.SendData());
+				}
+			}
+			finally
+			{
+				telberix.webservice.WebReference.RemoteDataControlService.setPaid(false);
+				GlobalParam.loadLicense();
+			}
+			Assert.Single(Mail.Box(Mail.Office));
+			Assert.Contains("module10:F2", telberix.webservice.WebReference.RemoteDataControlService.Posted);
+			Assert.Equal("0", Env.Value("SELECT count(*) FROM Ciqs_TMP_Fee"));
+		}
+
+		[Fact]
 		public void DialogRunsAFullExchangeOnItsWorkerThread()
 		{
 			Mail.Settings("module11");

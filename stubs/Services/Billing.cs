@@ -7,6 +7,9 @@ namespace telberix.webservice.WebReference
 	{
 		private static bool bPaid = false;
 
+		/// <summary>The bills whose fees were taken (module:bill).</summary>
+		public static readonly System.Collections.Generic.List<string> Posted = new System.Collections.Generic.List<string>();
+
 		public string Url;
 		public int Timeout;
 
@@ -28,7 +31,11 @@ namespace telberix.webservice.WebReference
 
 		public string postBillDatav2(string corpCode, string corpPass, string moduleId, string billId, string billNo, string receiveCode, string sendState, string mail, string orgCode, string aplName, string regNo, string aplDate, string contractNo)
 		{
-			return bPaid ? "0;" : "-2001;未缴费";
+			if (!bPaid)
+				return "-2001;未缴费";
+			lock (Posted)
+				Posted.Add(moduleId + ":" + billId);
+			return "0;";
 		}
 	}
 
