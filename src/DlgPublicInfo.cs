@@ -12,7 +12,6 @@ namespace telberix
 
 		private ListBox lstTitle;
 		private TextBox txtContent;
-		private Button btnClose;
 		private System.Collections.ArrayList contents = new System.Collections.ArrayList();
 
 		public DlgPublicInfo(DlgCommInfo owner, int nType)
@@ -25,18 +24,8 @@ namespace telberix
 			txtContent.ReadOnly = true;
 			txtContent.ScrollBars = ScrollBars.Vertical;
 			txtContent.SetBounds(10, 115, 420, 150);
-			btnClose = new Button();
-			btnClose.SetBounds(355, 272, 75, 23);
-			btnClose.Text = "关闭(&C)";
-			btnClose.DialogResult = DialogResult.Cancel;
-			this.Controls.AddRange(new Control[] { lstTitle, txtContent, btnClose });
-			this.CancelButton = btnClose;
-			this.ClientSize = new Size(440, 305);
-			this.FormBorderStyle = FormBorderStyle.FixedDialog;
-			this.MaximizeBox = false;
-			this.MinimizeBox = false;
-			this.StartPosition = FormStartPosition.CenterParent;
-			this.Text = "公告信息";
+			this.Controls.AddRange(new Control[] { lstTitle, txtContent });
+			DlgLayout.SetUp(this, "公告信息", 440, 305, "关闭(&C)", 355, 272);
 
 			com.ms.wfc.data.Command stmt = new com.ms.wfc.data.Command();
 			stmt.setActiveConnection(ClsDataBaseCheck.getConn());

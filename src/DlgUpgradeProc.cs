@@ -13,7 +13,6 @@ namespace telberix
 
 		private ListBox lstModule;
 		private Label lblInfo;
-		private Button btnClose;
 
 		public DlgUpgradeProc(java.util.Vector vecModule, int nType)
 		{
@@ -21,18 +20,8 @@ namespace telberix
 			lstModule.SetBounds(10, 10, 300, 120);
 			lblInfo = new Label();
 			lblInfo.SetBounds(10, 140, 300, 20);
-			btnClose = new Button();
-			btnClose.SetBounds(235, 165, 75, 23);
-			btnClose.Text = "关闭(&C)";
-			btnClose.DialogResult = DialogResult.Cancel;
-			this.Controls.AddRange(new Control[] { lstModule, lblInfo, btnClose });
-			this.CancelButton = btnClose;
-			this.ClientSize = new Size(320, 200);
-			this.FormBorderStyle = FormBorderStyle.FixedDialog;
-			this.MaximizeBox = false;
-			this.MinimizeBox = false;
-			this.StartPosition = FormStartPosition.CenterScreen;
-			this.Text = "在线升级";
+			this.Controls.AddRange(new Control[] { lstModule, lblInfo });
+			DlgLayout.SetUp(this, "在线升级", 320, 200, "关闭(&C)", 235, 165);
 
 			telberix.webservice.WebReference.UpgradeService service = new telberix.webservice.WebReference.UpgradeService();
 			int nNewer = 0;

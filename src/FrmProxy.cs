@@ -31,20 +31,9 @@ namespace telberix
 			btnOk.SetBounds(170, 180, 75, 23);
 			btnOk.Text = "确定(&O)";
 			btnOk.Click += new System.EventHandler(this.btnOk_Click);
-			Button btnCancel = new Button();
-			btnCancel.SetBounds(250, 180, 75, 23);
-			btnCancel.Text = "取消(&C)";
-			btnCancel.DialogResult = DialogResult.Cancel;
 			this.Controls.Add(btnOk);
-			this.Controls.Add(btnCancel);
 			this.AcceptButton = btnOk;
-			this.CancelButton = btnCancel;
-			this.ClientSize = new Size(335, 212);
-			this.FormBorderStyle = FormBorderStyle.FixedDialog;
-			this.MaximizeBox = false;
-			this.MinimizeBox = false;
-			this.StartPosition = FormStartPosition.CenterParent;
-			this.Text = "代理设置";
+			DlgLayout.SetUp(this, "代理设置", 335, 212, "取消(&C)", 250, 180);
 
 			XmlDocument doc = loadConfig();
 			for (int i = 0; i < names.Length; i++)
@@ -100,19 +89,8 @@ namespace telberix
 			txtInfo.ReadOnly = true;
 			txtInfo.SetBounds(10, 10, 320, 80);
 			txtInfo.Text = "企业代码：" + strCorpCode + "\r\n机器码：" + strMachineId + "\r\n请将以上信息提供给交换平台以申请帐号。";
-			Button btnClose = new Button();
-			btnClose.SetBounds(255, 98, 75, 23);
-			btnClose.Text = "关闭(&C)";
-			btnClose.DialogResult = DialogResult.Cancel;
 			this.Controls.Add(txtInfo);
-			this.Controls.Add(btnClose);
-			this.CancelButton = btnClose;
-			this.ClientSize = new Size(340, 130);
-			this.FormBorderStyle = FormBorderStyle.FixedDialog;
-			this.MaximizeBox = false;
-			this.MinimizeBox = false;
-			this.StartPosition = FormStartPosition.CenterParent;
-			this.Text = "申请帐号";
+			DlgLayout.SetUp(this, "申请帐号", 340, 130, "关闭(&C)", 255, 98);
 		}
 	}
 }
