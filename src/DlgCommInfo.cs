@@ -123,8 +123,8 @@ namespace telberix
                 }
                 
 
-                frmParent.Show();
-                frmParent.Update();
+                frmParent.Invoke(new MethodInvoker(frmParent.Show));
+                frmParent.Invoke(new MethodInvoker(frmParent.Update));
 
                 // A non-zero result from InitComm skips sending, receiving and ClearComm entirely
                 // and jumps to the error tab.
@@ -401,12 +401,14 @@ namespace telberix
 
 		public virtual void LockForm()
 		{
+			if (InvokeRequired) { Invoke(new MethodInvoker(LockForm)); return; }
 			btnContinue.Enabled = false;
 			btnClose.Enabled = false;
 		}
 
 		public virtual void UnlockForm()
 		{
+			if (InvokeRequired) { Invoke(new MethodInvoker(UnlockForm)); return; }
             // The time of unlocking starts the 15-second wait that btnContinue_Click enforces.
             currDt = DateTime.Now;
 			
@@ -426,6 +428,7 @@ namespace telberix
 
 		public virtual void showMessage(string strInfo)
 		{
+			if (InvokeRequired) { Invoke(new Action<string>(showMessage), strInfo); return; }
 			
 			lblInfo.ForeColor = Color.Black;
 			lblInfo.Text = strInfo;
@@ -446,12 +449,14 @@ namespace telberix
 
 		public virtual void showStatusMessage(string strInfo) 
 		{
+			if (InvokeRequired) { Invoke(new Action<string>(showStatusMessage), strInfo); return; }
 			lblInfo.ForeColor = Color.Black;
 			lblInfo.Text = strInfo;
 		}
 
 		public virtual void showWarning(string strInfo) 
 		{
+			if (InvokeRequired) { Invoke(new Action<string>(showWarning), strInfo); return; }
 			lblInfo.ForeColor = Color.Blue;
 			lblInfo.Text = strInfo;
 			if (strInfo.Equals("\r\n") == true)
@@ -483,6 +488,7 @@ namespace telberix
 
 		public virtual void setShowPos(int nPos)
 		{
+			if (InvokeRequired) { Invoke(new Action<int>(setShowPos), nPos); return; }
 			int nCurPos = tabControl.SelectedIndex;
 			// Changing the tab already rewrites the text box through SelectedIndexChanged, so a
 			// refresh by hand is needed only when the tab stays the same.
@@ -516,17 +522,20 @@ namespace telberix
 
 		public virtual void showProgress(int nValue)
 		{
+			if (InvokeRequired) { Invoke(new Action<int>(showProgress), nValue); return; }
 			// The value has to lie within the range set by setProgress, or ProgressBar throws.
 			pgbStatus.Value = nValue;
 		}
 
 		public virtual void setProgress(int nValue)
 		{
+			if (InvokeRequired) { Invoke(new Action<int>(setProgress), nValue); return; }
 			pgbStatus.Maximum = nValue;
 		}
 
 		public virtual void execUpgrade()
 		{
+			if (InvokeRequired) { Invoke(new MethodInvoker(execUpgrade)); return; }
 			// Only module ID and version are copied for each module into a new list before it goes
 			// to the upgrade dialog.
 			Vector vec = new Vector();

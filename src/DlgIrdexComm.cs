@@ -109,26 +109,31 @@ namespace telberix
 		
 		public virtual void  showProgress(int nValue)
 		{
+			if (InvokeRequired) { Invoke(new Action<int>(showProgress), nValue); return; }
 			pgbStatus.Value = nValue;
 		}
 		
 		public virtual void  setProgress(int nValue)
 		{
+			if (InvokeRequired) { Invoke(new Action<int>(setProgress), nValue); return; }
 			pgbStatus.Maximum = nValue;
 		}
 		
 		public virtual void  LockForm()
 		{
+			if (InvokeRequired) { Invoke(new MethodInvoker(LockForm)); return; }
 			btnOk.Enabled = false;
 		}
 		
 		public virtual void  UnlockForm()
 		{
+			if (InvokeRequired) { Invoke(new MethodInvoker(UnlockForm)); return; }
 			btnOk.Enabled = true;
 		}
 		
 		public virtual void  showMessage(System.String strInfo)
 		{
+			if (InvokeRequired) { Invoke(new Action<string>(showMessage), strInfo); return; }
 			System.Boolean bJudge = true;
 			lblInfo.ForeColor = System.Drawing.Color.Black;
 			lblInfo.Text = strInfo;
@@ -145,6 +150,7 @@ namespace telberix
 		}
 		public virtual void  showStatusMessage(System.String strInfo)
 		{//不写入任务进程
+			if (InvokeRequired) { Invoke(new Action<string>(showStatusMessage), strInfo); return; }
 			lblInfo.ForeColor = System.Drawing.Color.Black;
 			lblInfo.Text = strInfo;
 		}

@@ -199,8 +199,13 @@ namespace Tests
 			Mail.Settings("module11");
 			Outbox("CHECK_IN", "X1", "入境");
 			Mail.Deliver("CHECK_IN", "X0", Mail.Receipts("DX0"));
-			string log = Exchange(Dialog("module11"));
+			var dlg = Dialog("module11");
+			var offThread = new System.Collections.Generic.List<bool>();
+			((System.Windows.Forms.TextBox)Priv.Get(dlg, "txtInfo")).TextChanged += delegate { offThread.Add(dlg.InvokeRequired); };
+			string log = Exchange(dlg);
 			Assert.Contains("收到1条回执信息", log);
+			Assert.NotEmpty(offThread);
+			Assert.DoesNotContain(true, offThread);
 			Assert.Single(Mail.Box(Mail.Office));
 			Assert.Empty(Mail.Box(Mail.Ent));
 			Assert.Equal("DX0", Env.Value("SELECT DECL_NO FROM Comm_Receipt"));
@@ -211,9 +216,15 @@ namespace Tests
 		{
 			using (dlg)
 			{
-				UI.ShowUntil(dlg, () => ((string)Priv.Get(dlg, "strTask")).Contains("条回执信息"));
+				UI.ShowUntil(dlg, () => ((string)Priv.Get(dlg, "strTask")).Contains("条回执信息") && !Running("DlgCommInfo$InnerThread"));
 				return (string)Priv.Get(dlg, "strTask") + (string)Priv.Get(dlg, "strError");
 			}
+		}
+
+		public static bool Running(string name)
+		{
+			var threads = new java.lang.Thread[java.lang.Thread.activeCount()];
+			return threads.Take(java.lang.Thread.enumerate(threads)).Any(t => t.getName() == name);
 		}
 	}
 }
