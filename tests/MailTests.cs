@@ -25,9 +25,9 @@ namespace Tests
 			Env.Sql("INSERT INTO COMM_INFOSMTPPOP3 (BUSINESSID, BusinessDocKind, X_APRF, X_SNRF, X_SenderUID, SendContent, WoodPackXml) VALUES (?, ?, ?, ?, 'U01', ?, ?)", invNo, kind, kind, invNo, content, woodPackXml);
 		}
 
-		public static DlgCommInfo Dialog(string module)
+		public static DlgCommInfo Dialog(string module, int mode = 3)
 		{
-			var dlg = new DlgCommInfo("数据交换", 3);
+			var dlg = new DlgCommInfo("数据交换", mode);
 			dlg.setName(module);
 			return dlg;
 		}

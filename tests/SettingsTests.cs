@@ -49,8 +49,8 @@ namespace Tests
 		}
 
 		[Theory]
-		[InlineData(1, "cbxServiceOrgCode", "txtItownsSend", "http://127.0.0.1:8090/DeclService")]
-		[InlineData(2, "comboxRH", "txtRHSend", "http://127.0.0.1:8090/JABDeclService")]
+		[InlineData(1, "cbxServiceOrgCode", "txtItownsSend", "http://127.0.0.1:8095/DeclService")]
+		[InlineData(2, "comboxRH", "txtRHSend", "http://127.0.0.1:8095/JABDeclService")]
 		public void WebServiceSettingsSaveAndReopen(int type, string platform, string sendUrl, string url)
 		{
 			using (var dlg = new DlgSetCommParam("module11"))

@@ -9,14 +9,21 @@ namespace Tests
 		{
 			Env.Init();
 			Env.Sql("DELETE FROM COMM_INFOSMTPPOP3");
+			// Receipts another test left on the two platforms are taken first.
+			foreach (string type in new[] { "1", "2" })
+				CommWebDeclare.Receive(null, Env.Value("SELECT WebServiceReceiveUrl FROM Comm_ConfigTemplate WHERE AgreementID = ?", type), strXml => true);
 			Env.Sql("DELETE FROM Comm_Receipt");
 		}
 
-		/// <summary>Settings of comm type 1 or 2 for module10 on a platform of its own.</summary>
-		private static void Settings(string type)
+		/// <summary>Comm type 1 or 2 with the platform's first template, saved by the settings dialog.</summary>
+		private static void Settings(string type, string module = "module10")
 		{
-			string url = "http://127.0.0.1:8090/" + System.Guid.NewGuid().ToString("N");
-			new CommParam { ModuleID = "module10", CommType = type, SendUrl = url, ReceiveUrl = url }.Save();
+			using (var dlg = new DlgSetCommParam(module))
+			{
+				((System.Windows.Forms.ComboBox)Priv.Get(dlg, "cobCommType")).SelectedIndex = int.Parse(type);
+				((System.Windows.Forms.ComboBox)Priv.Get(dlg, type == "1" ? "cbxServiceOrgCode" : "comboxRH")).SelectedIndex = 0;
+				Priv.Call(dlg, "btnOk_Click", null, System.EventArgs.Empty);
+			}
 		}
 
 		private static CommInterface Transport(string type, DlgCommInfo dlg)
@@ -73,7 +80,7 @@ namespace Tests
 		[InlineData("2")]
 		public void MissingUrlsStopInitComm(string type)
 		{
-			new CommParam { ModuleID = "module10", CommType = type, SendUrl = "http://127.0.0.1:8090/x" }.Save();
+			new CommParam { ModuleID = "module10", CommType = type, SendUrl = "http://127.0.0.1:8095/DeclService" }.Save();
 			using (var dlg = MailTests.Dialog("module10"))
 			{
 				Assert.Equal(-1, Transport(type, dlg).InitComm());
@@ -100,14 +107,15 @@ namespace Tests
 		[Theory]
 		[InlineData("1")]
 		[InlineData("2")]
-		public void DialogExchangeOverAWebService(string type)
+		public void DialogSendsInOneRunAndReceivesInTheNext(string type)
 		{
-			Settings(type);
-			new CommParam { ModuleID = "module12", CommType = type, SendUrl = CommParam.Load("module10").SendUrl, ReceiveUrl = CommParam.Load("module10").ReceiveUrl }.Save();
+			Settings(type, "module12");
 			MailTests.Outbox("CHECK_PACK", "WP" + type, "<?xml version=\"1.0\"?><PACK/>");
-			string log = MailTests.Exchange(MailTests.Dialog("module12"));
-			Assert.Contains("收到1条回执信息", log);
-			Assert.NotNull(Env.Value("SELECT Decl_no FROM Ciq_Pack_Apl WHERE Inv_no = ?", "WP" + type));
+			Assert.Contains("收到0条回执信息", MailTests.Exchange(MailTests.Dialog("module12", 1)));
+			string declNo = Env.Value("SELECT Decl_no FROM Ciq_Pack_Apl WHERE Inv_no = ?", "WP" + type);
+			Assert.NotNull(declNo);
+			Assert.Contains("收到1条回执信息", MailTests.Exchange(MailTests.Dialog("module12", 2)));
+			Assert.Equal(declNo, Env.Value("SELECT DECL_NO FROM Comm_Receipt"));
 		}
 	}
 }

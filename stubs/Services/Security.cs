@@ -1,6 +1,6 @@
 // Stand-in for Telnoto.Security, the USB-key signing library: there is no key here. Signing
-// wraps the text unchanged, and VerifyServer accepts the response the declaration service
-// stand-in gives.
+// wraps the text unchanged, and VerifyServer accepts the response the declaration platforms of
+// the stand-in server give.
 namespace Telnoto.Security
 {
 	public class CryptographyHelper
