@@ -6,6 +6,11 @@ namespace Tests
 {
 	public class PDexParseTests
 	{
+		public PDexParseTests()
+		{
+			Env.Init();
+		}
+
 		private static string Answer(string code, string type = "<Receipt_Type>1</Receipt_Type>")
 		{
 			return "<Result><Header>" + type + "<ResultCode>" + code + "</ResultCode><Result_Detail>详情</Result_Detail></Header><Content>内容</Content></Result>";
@@ -52,6 +57,11 @@ namespace Tests
 
 	public class AsunderTests
 	{
+		public AsunderTests()
+		{
+			Env.Init();
+		}
+
 		[Fact]
 		public void ObjectOfAnotherTypeGivesNull()
 		{

@@ -12,6 +12,11 @@ namespace Tests
 {
 	public class AsunderRoutingTests
 	{
+		public AsunderRoutingTests()
+		{
+			Env.Init();
+		}
+
 		private static string Taken(object bill, string code)
 		{
 			var splitter = AsunderFactory.AsunderBill(bill, code);
@@ -36,6 +41,11 @@ namespace Tests
 
 	public class PrefixTests
 	{
+		public PrefixTests()
+		{
+			Env.Init();
+		}
+
 		[Fact]
 		public void TrueFunctionsAcceptWhatTheOthersMade()
 		{
