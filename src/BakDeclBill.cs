@@ -30,15 +30,15 @@ namespace telberix
 		/// <returns>RET bak文件名</returns>
 		private String GetBillSaveName(String strInvNo, String strBillType)
 		{
-			// The name has the form yyyy-MM-dd-{type letter}-{invoice}-{HHmmfffff}. The time part
-			// is hours, minutes and five fractional-second digits. An invoice of "A/B:1" becomes
-			// "AB1".
+			// The name has the form yyyy-MM-dd-{type letter}-{invoice}-{HHmmssfffff}. The time part
+			// is hours, minutes, seconds and five fractional-second digits. An invoice of "A/B:1"
+			// becomes "AB1".
 			BakDeclBill thiss = this;
 			String strRet = "";
 			String strDate = System.DateTime.Now.ToString("yyyy-MM-dd");
 			String strSendType = thiss.GetBussinesType(strBillType);
 
-			String timeStamp = System.DateTime.Now.ToString("HHmmfffff");
+			String timeStamp = System.DateTime.Now.ToString("HHmmssfffff");
 
 			// Strips characters that Windows does not allow in file names. The result may be
 			// empty.

@@ -39,7 +39,7 @@ namespace telberix
 			subFilenames = new File(strDirName).list();
 			if (subFilenames == null)
 			{
-				return bReturn;
+				subFilenames = new String[0];
 			}
 			Vector sortVector = new Vector();
 			cnt = subFilenames.Length;

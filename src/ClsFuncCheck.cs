@@ -93,6 +93,7 @@ namespace telberix
 			{
 				iCount = System.Int32.Parse(GlobalFunc.getCorrectValue(rtst.getField
 					(0).getString()));
+				rtst.close();
 			}
 			else
 			{
@@ -125,6 +126,7 @@ namespace telberix
 			{
 				iCount = System.Int32.Parse(GlobalFunc.getCorrectValue(rtst.getField
 					(0).getString()));
+				rtst.close();
 			}
 			else
 			{
@@ -164,7 +166,7 @@ namespace telberix
 		public static bool FileIsBe(String strFile, String strPath)
 		{
 			bool blFileBe = false;
-			String strCheckPath = "";
+			String strCheckPath = strPath.Equals("") ? GlobalParam.getCurrentDir() : "";
 
 			// strPath must name a direct subfolder of Application.StartupPath, matched
 			// case-insensitively. Files are then listed under GlobalParam.getCurrentDir()\strPath.
@@ -182,7 +184,7 @@ namespace telberix
 			}
 
 			// A non-empty strPath with no matching subfolder returns false here, while an empty
-			// strPath continues with an empty check path.
+			// strPath looks in GlobalParam.getCurrentDir() itself.
 			if ((!strPath.Equals("")) && (strCheckPath.Equals("")))
 			{
 				return false;
@@ -247,6 +249,7 @@ namespace telberix
 			}
 			if (iMax > iLimitCount)
 			{
+				rsQuery.close();
 				return false;
 			}
 			rsQuery.close();

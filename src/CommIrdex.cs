@@ -83,9 +83,9 @@ namespace telberix
 				else
 					Conn.Proxytype = Ninetowns.Irdex.Client.ProxyType.None;
 				Conn.ProxyHost = config.strProxyIP;
-				Conn.ProxyHost = config.strProxyPort;
+				Conn.ProxyPort = config.strProxyPort;
 				Conn.ProxyUserName = config.strPorxyUsr;
-				Conn.ProxyUserName = config.strProxyPwd;
+				Conn.ProxyPassword = config.strProxyPwd;
 			}
 			try
 			{
@@ -100,13 +100,14 @@ namespace telberix
 		}
 		
 		/// <summary>
-		/// Connects first if needed, then reapplies the configuration and creates a new session.
+		/// Connects first if needed (-1 when the settings are incomplete), then reapplies the
+		/// configuration and creates a new session.
 		/// Handlers are registered here, so receipts are handled only after this call.
 		/// </summary>
 		public virtual int InitComm()
 		{
-			if (!Conn.isConnected())
-				InitConn();
+			if (!Conn.isConnected() && InitConn() == -1)
+				return -1;
 			
 			ClsCommIRdex config = new ClsCommIRdex();
 			if(!config.loadComm())
@@ -134,9 +135,9 @@ namespace telberix
 				else
 					Conn.Proxytype = Ninetowns.Irdex.Client.ProxyType.None;
 				Conn.ProxyHost = config.strProxyIP;
-				Conn.ProxyHost = config.strProxyPort;
+				Conn.ProxyPort = config.strProxyPort;
 				Conn.ProxyUserName = config.strPorxyUsr;
-				Conn.ProxyUserName = config.strProxyPwd;
+				Conn.ProxyPassword = config.strProxyPwd;
 			}
 			sess = Conn.CreateSession();
 			// In automatic mode the session acknowledges received messages itself.

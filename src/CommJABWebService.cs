@@ -209,8 +209,9 @@ namespace telberix
 			}
 			else
 			{
+				int nCode;
 				if (DispForm != null)
-					DispForm.showError(java.lang.Integer.parseInt(RESULT_CODE), DETAIL + "{CAS服务：" + result + "}", "发送数据");
+					DispForm.showError(int.TryParse(RESULT_CODE, out nCode) ? nCode : -1, DETAIL + "{CAS服务：" + result + "}", "发送数据");
 				return false;
 			}
 		}
@@ -252,7 +253,7 @@ namespace telberix
 			if (DispForm != null)
 				DispForm.showMessage("正在清除已收回执！");
 			//每获取一次回执文件给予提示，防止窗体看起来像死掉了
-			return true;
+			return retstate;
 		}
 		
 		/// <summary> 提示是续费金额</summary>

@@ -236,7 +236,7 @@ namespace telberix
 
 		private String GetUrlDecodeString(String instr)
 		{
-			return System.Web.HttpUtility.UrlEncode(instr, System.Text.Encoding.
+			return System.Web.HttpUtility.UrlDecode(instr, System.Text.Encoding.
 				GetEncoding("GB2312"));
 		}
 

@@ -196,7 +196,7 @@ namespace telberix
 			{
 				commPop3.MailSignOff();
 				if( DispForm != null )
-					DispForm.showError( errCode, errDetail, "注销接收服务器" );
+					DispForm.showError( errCode, errDetail, "整理邮箱数据" );
 				return errCode;
 			}
 
@@ -222,7 +222,7 @@ namespace telberix
 			{
 				ClsPayReceive.getInstance().NotifyTask();
 			}
-			return 0;
+			return errCode;
 		}
 
 		//-------------------------------------------------------------------------

@@ -293,7 +293,7 @@ namespace telberix
 				// errDetail instead of comPop3.errDetail.
 				comPop3.MailSignOff();
 				if ((System.Object) DispForm != null)
-					DispForm.showError(errCode, errDetail, "注销接收服务器");
+					DispForm.showError(errCode, errDetail, "整理邮箱数据");
 				return (int) errCode;
 			}
 			
@@ -320,8 +320,8 @@ namespace telberix
 			if ((System.Object) DispForm != null)
 				DispForm.showMessage("正在处理接收的数据");
 			
-			// The result of HandleRecvData is kept in errCode but does not change the return
-			// value; the method still returns 0.
+			// The result of HandleRecvData is the return value; the mails it could not handle
+			// are already shown as errors.
 			errCode = HandleRecvData();
 			// 接收回执操作成功
 			
@@ -332,7 +332,7 @@ namespace telberix
 			if (GlobalFunc.getSwitchState("telberix", "ALLOWSENDBILL", false))
 				telberix.net.ClsPayReceive.getInstance().NotifyTask();
 			
-			return 0;
+			return (int) errCode;
 		} //~ End of ReceiveData()
 		
 		

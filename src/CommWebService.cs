@@ -164,8 +164,7 @@ namespace telberix
 			doc.XmlResolver = null;
 			doc.LoadXml(xmlStr);
 			XmlNode root = doc.SelectSingleNode("DECLARE_RESULT");
-			// An empty root leaves result as "", which fails the "0" test and then reaches
-			// parseInt("") on the error path.
+			// An empty root leaves result as "", which fails the "0" test and is shown as -1.
 			if (root.ChildNodes.Count > 0)
 			{
 				result = root.SelectSingleNode("RESULT_CODE").InnerText;
@@ -181,9 +180,10 @@ namespace telberix
 			}
 			else
 			{
+				int nCode;
 				if (DispForm != null)
 				{
-					DispForm.showError(java.lang.Integer.parseInt(result), detail, "发送数据");
+					DispForm.showError(int.TryParse(result, out nCode) ? nCode : -1, detail, "发送数据");
 				}
 				return false;
 			}
@@ -193,8 +193,8 @@ namespace telberix
 		/// <summary>
 		/// Walks the children of RECEIPTS. Only children that have a DECL_NO are treated as
 		/// receipts; the SN child and others are skipped. Each receipt must carry all six fields.
-		/// strRspCount ends up as the number of rows updated successfully. The result is true even
-		/// if an update failed.
+		/// strRspCount ends up as the number of rows updated successfully. The result is false if
+		/// an update failed.
 		/// </summary>
 		public virtual bool parseMsgXMLFile(string xmlStr)
 		{
@@ -238,7 +238,7 @@ namespace telberix
 			{
 				DispForm.showMessage("正在清除已收回执！");
 			}
-			return true;
+			return blnRet;
 		} //parseMsgXML
 
 		//验证license和过期提示

@@ -64,11 +64,10 @@ namespace telberix
 			// 检查线程是否正在执行通讯
 			int nThreadCount;
 			java.lang.Thread[] ts;
-			// activeCount is an estimate, so the array may hold fewer live threads than counted;
-			// enumerate fills only the slots it finds threads for.
+			// activeCount is an estimate, so only the slots that enumerate fills are looked at.
 			nThreadCount = java.lang.Thread.activeCount();
 			ts = new java.lang.Thread[nThreadCount];
-			java.lang.Thread.enumerate(ts);
+			nThreadCount = java.lang.Thread.enumerate(ts);
 
 			for(int i=0;i<nThreadCount;i++)
 			{

@@ -110,7 +110,7 @@ namespace telberix
 			java.lang.Thread[] threads;
 			int i;
 			threads = new java.lang.Thread[actualNumThreads];
-			java.lang.Thread.enumerate(threads);
+			actualNumThreads = java.lang.Thread.enumerate(threads);
 			
 			for (i = 0; i < actualNumThreads; i++)
 			{

@@ -95,7 +95,7 @@ namespace telberix
 		{
 			int threadCount = java.lang.Thread.activeCount();
 			java.lang.Thread[] ar = new java.lang.Thread[threadCount];
-			java.lang.Thread.enumerate(ar);
+			threadCount = java.lang.Thread.enumerate(ar);
 			for (int i = 0; i < threadCount; i++)
 			{
 				java.lang.System.@out.println(ar[i].getName());

@@ -938,7 +938,7 @@ namespace telberix {
 				} else if (sender == (txtMailboxPass)) {
 					this.txtTimeout.Focus();
 				} else if (sender == (txtTimeout)) {
-					this.txtAutoComm.Focus();
+					this.txtMailboxAddr.Focus();
 				} else if (sender == (txtAutoComm)) {
 					this.txtMailboxAddr.Focus();
 				}

@@ -3,7 +3,7 @@ namespace telberix
 	using AssemblyInfo = com.ms.wfc.app.AssemblyInfo;
 	public sealed class PrintMessageOut : com.ms.lang.Delegate
 	{
-		public PrintMessageOut(object @object, System.String method) : base(@object, method, "()V")
+		public PrintMessageOut(object @object, System.String method) : base(@object, method, "(Ljava/lang/String;)V")
 		{
 		}
 		public void  invoke(System.String strMessage)

@@ -28,6 +28,12 @@ namespace Tests
 			UI.CloseBoxes(ClsDataBaseCheck.openConn);
 			Assert.False(ClsDataBaseCheck.getbRun());
 			Assert.Equal("x", Env.Value("SELECT A FROM T_Upd"));
+			// With no dbscript folder, the scripts of the telberix folder still count.
+			string dbscript = Path.Combine(Env.Dir, "dbscript"), script = Path.Combine(Env.Dir, "telberix", "upd.sql");
+			Directory.Move(dbscript, dbscript + ".off");
+			File.WriteAllText(script, "");
+			try { Assert.True(ClsDataBaseCheck.getbRun()); }
+			finally { File.Delete(script); Directory.Move(dbscript + ".off", dbscript); }
 		}
 
 		[Fact]
@@ -78,6 +84,8 @@ namespace Tests
 			Assert.True(ClsFuncCheck.FileIsBe("a.txt", sub));
 			Assert.False(ClsFuncCheck.FileIsBe("b.txt", sub));
 			Assert.False(ClsFuncCheck.FileIsBe("a.txt", "nosuchfolder"));
+			File.WriteAllText(Path.Combine(Env.Dir, "c.txt"), "");
+			Assert.True(ClsFuncCheck.FileIsBe("c.txt", ""));
 		}
 
 		[Theory]

@@ -96,8 +96,18 @@ namespace Tests
 					fields[0].Text = "true";
 					fields[1].Text = "Socket5";
 					fields[2].Text = "proxy.local";
+					fields[3].Text = "1080";
+					fields[4].Text = "pu";
+					fields[5].Text = "pp";
 					Priv.Call(dlg, "btnOk_Click", null, System.EventArgs.Empty);
 				}
+				// Both InitConn and InitComm hand each proxy setting to the connection.
+				System.Func<string[]> proxy = () => new[] { CommIrdex.Conn.ProxyHost, CommIrdex.Conn.ProxyPort, CommIrdex.Conn.ProxyUserName, CommIrdex.Conn.ProxyPassword };
+				CommIrdexCon.Instance().OpenConnection();
+				Assert.Equal(new[] { "proxy.local", "1080", "pu", "pp" }, proxy());
+				CommIrdex.Conn.ProxyHost = CommIrdex.Conn.ProxyPort = CommIrdex.Conn.ProxyUserName = CommIrdex.Conn.ProxyPassword = null;
+				Assert.Equal(0, new CommIrdex(null).InitComm());
+				Assert.Equal(new[] { "proxy.local", "1080", "pu", "pp" }, proxy());
 				var comm = new ClsCommIRdex();
 				Assert.True(comm.loadComm());
 				Assert.Equal("1", comm.strUseProxy);

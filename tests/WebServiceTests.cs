@@ -44,6 +44,10 @@ namespace Tests
 				var comm = Transport(type, dlg);
 				Assert.Equal(0, comm.InitComm());
 				Assert.Equal(0, comm.SendData());
+				// A receipt that can't be stored leaves the batch on the platform.
+				Env.Sql("CREATE TEMP TRIGGER NoReceipt BEFORE INSERT ON Comm_Receipt BEGIN SELECT RAISE(ABORT, 'refused'); END");
+				try { Assert.Equal(-1, comm.ReceiveData()); }
+				finally { Env.Sql("DROP TRIGGER NoReceipt"); }
 				Assert.Equal(0, comm.ReceiveData());
 				Assert.Equal("2", comm.Get_strRspCount());
 				Assert.Equal(0, comm.ReceiveData());

@@ -107,7 +107,9 @@ namespace Ninetowns.Irdex.Client
 		public string KeySN;
 		public ProxyType Proxytype;
 		public string ProxyHost;
+		public string ProxyPort;
 		public string ProxyUserName;
+		public string ProxyPassword;
 		public readonly List<Message> Sent = new List<Message>();
 		private bool connected;
 
