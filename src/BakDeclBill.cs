@@ -33,10 +33,9 @@ namespace telberix
 			// The name has the form yyyy-MM-dd-{type letter}-{invoice}-{HHmmssfffff}. The time part
 			// is hours, minutes, seconds and five fractional-second digits. An invoice of "A/B:1"
 			// becomes "AB1".
-			BakDeclBill thiss = this;
 			String strRet = "";
 			String strDate = System.DateTime.Now.ToString("yyyy-MM-dd");
-			String strSendType = thiss.GetBussinesType(strBillType);
+			String strSendType = GetBussinesType(strBillType);
 
 			String timeStamp = System.DateTime.Now.ToString("HHmmssfffff");
 

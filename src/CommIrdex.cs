@@ -59,7 +59,7 @@ namespace telberix
 				return 0;
 			}
 			if (jlo.StringImpl.equals(config.strServerIP, "") || jlo.StringImpl.equals(config.strServerPort, "") || jlo.StringImpl.equals(config.strSendID, "") || jlo.StringImpl.equals(config.strSendPwd, ""))
-				return - 1;
+				return -1;
 			strSendID = config.strSendID;
 			strRevID = config.strRevID;
 			
@@ -194,7 +194,7 @@ namespace telberix
 		{
 			Ninetowns.Irdex.Client.Receipt receipt = (Ninetowns.Irdex.Client.Receipt)notify;
 			System.String msg = "";
-			System.String sFrom = ((Ninetowns.Irdex.Client.Notification)receipt).From.FullUser;
+			System.String sFrom = receipt.From.FullUser;
 			
 			if (receipt == null)
 				return ;
@@ -203,14 +203,14 @@ namespace telberix
 			if (receipt.Type)
 			{
 				
-				msg = "From " + sFrom + " :\r\n\n" + System.DateTime.Now + " 收到" + ((Ninetowns.Irdex.Client.Notification)receipt).From + " 的回执：\n" + receipt.receipt;
-				java.lang.System.@out.println("From " + sFrom + " :\r\n\n" + System.DateTime.Now + " 收到" + ((Ninetowns.Irdex.Client.Notification)receipt).From + " 的回执：\n" + receipt.receipt);
+				msg = "From " + sFrom + " :\r\n\n" + System.DateTime.Now + " 收到" + receipt.From + " 的回执：\n" + receipt.receipt;
+				java.lang.System.@out.println("From " + sFrom + " :\r\n\n" + System.DateTime.Now + " 收到" + receipt.From + " 的回执：\n" + receipt.receipt);
 				
 				msg = "From " + sFrom + " :\nsnrf=" + receipt.Snrf + "\nsvrf=" + receipt.Svrf;
 				java.lang.System.@out.println("From " + sFrom + " :\nsnrf=" + receipt.Snrf + "\nsvrf=" + receipt.Svrf);
 			}
 			else
-				java.lang.System.@out.println("From " + sFrom + " :\r\n\n" + System.DateTime.Now + " 收到" + ((Ninetowns.Irdex.Client.Notification)receipt).From + " 的回执：\n" + receipt.error);
+				java.lang.System.@out.println("From " + sFrom + " :\r\n\n" + System.DateTime.Now + " 收到" + receipt.From + " 的回执：\n" + receipt.error);
 		}
 		
 		public virtual int ReceiveData()

@@ -31,7 +31,7 @@ namespace telberix
 			try
 			{
 				nConnState = CommIrdex.InitConn();
-				if (nConnState == 0 && !CommIrdex.Conn.isConnected())
+				if (nConnState == IrdexError.CONNECTED && !CommIrdex.Conn.isConnected())
 					nConnState = IrdexError.NOT_CONNECTED;
 			}
 			catch (System.Exception e)

@@ -109,7 +109,6 @@ namespace telberix
 		/// <summary> 取得当前需要发送单据集合</summary>
 		private Vector GetSendList()
 		{
-			bool ziptype = true;
 			string strSQL = "";
 			Vector vectOutPut = new Vector();
 			strSQL = "SELECT BUSINESSID,X_APRF,X_SNRF,X_SenderUID,SendContent FROM COMM_INFOSMTPPOP3";
@@ -118,26 +117,26 @@ namespace telberix
 			rtst = stmt.execute();
 			while (!rtst.getEOF())
 			{
-				string tmpstr = rtst.getField(0).getString();
-				if (tmpstr == null)
-					tmpstr = "";
-				string tmpstr1 = rtst.getField(1).getString();
-				if (tmpstr1 == null)
-					tmpstr1 = "";
-				string tmpstr2 = rtst.getField(2).getString();
-				if (tmpstr2 == null)
-					tmpstr2 = "";
-				string tmpstr3 = rtst.getField(3).getString();
-				if (tmpstr3 == null)
-					tmpstr3 = "";
+				string strBusinessID = rtst.getField(0).getString();
+				if (strBusinessID == null)
+					strBusinessID = "";
+				string strAprf = rtst.getField(1).getString();
+				if (strAprf == null)
+					strAprf = "";
+				string strSnrf = rtst.getField(2).getString();
+				if (strSnrf == null)
+					strSnrf = "";
+				string strSenderUID = rtst.getField(3).getString();
+				if (strSenderUID == null)
+					strSenderUID = "";
 				MsgStruct msg = new MsgStruct();
-				msg.DocType = tmpstr1;
-				msg.EntNo = tmpstr2;
+				msg.DocType = strAprf;
+				msg.EntNo = strSnrf;
 				//报文类型
 				string strXmlFile = rtst.getField("SENDCONTENT").getString();
 				if (strXmlFile == null)
 					strXmlFile = "";
-				if (com.ms.vjsharp.lang.StringImpl.Equals(isSing, "1") == ziptype)
+				if (com.ms.vjsharp.lang.StringImpl.Equals(isSing, "1"))
 				{
 					Telnoto.Security.CryptographyHelper helper = new CryptographyHelper();
 					if (strXmlFile.IndexOf("xml version=") >= 0)
@@ -151,13 +150,13 @@ namespace telberix
 				}
 				msg.strXml = Convert.ToBase64String(Encoding.Default.GetBytes(strXmlFile));
 				//在业务序列号后面加个上I，在业务序列号后加一个E
-				if (com.ms.vjsharp.lang.StringImpl.equals(tmpstr1, "CHECK_IN"))
-					msg.SeqNo = new java.lang.StringBuffer().append(new java.lang.StringBuffer().append(tmpstr3).append("I").toString()).append(tmpstr2).toString();
-				if (com.ms.vjsharp.lang.StringImpl.equals(tmpstr1, "CHECK_OUT"))
-					msg.SeqNo = new java.lang.StringBuffer().append(new java.lang.StringBuffer().append(tmpstr3).append("E").toString()).append(tmpstr2).toString();
+				if (com.ms.vjsharp.lang.StringImpl.equals(strAprf, "CHECK_IN"))
+					msg.SeqNo = new java.lang.StringBuffer().append(new java.lang.StringBuffer().append(strSenderUID).append("I").toString()).append(strSnrf).toString();
+				if (com.ms.vjsharp.lang.StringImpl.equals(strAprf, "CHECK_OUT"))
+					msg.SeqNo = new java.lang.StringBuffer().append(new java.lang.StringBuffer().append(strSenderUID).append("E").toString()).append(strSnrf).toString();
 				//20101022 装箱清单
-				if (com.ms.vjsharp.lang.StringImpl.equals(tmpstr1, "CHECK_PACK"))
-					msg.SeqNo = new java.lang.StringBuffer().append(new java.lang.StringBuffer().append(tmpstr3).append("P").toString()).append(tmpstr2).toString();
+				if (com.ms.vjsharp.lang.StringImpl.equals(strAprf, "CHECK_PACK"))
+					msg.SeqNo = new java.lang.StringBuffer().append(new java.lang.StringBuffer().append(strSenderUID).append("P").toString()).append(strSnrf).toString();
 				vectOutPut.addElement(msg);
 				rtst.moveNext();
 			}

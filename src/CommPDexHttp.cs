@@ -43,7 +43,6 @@ namespace telberix
 		/// </summary>
 		public virtual bool init()
 		{
-			CommPDexHttp thiss = this;
 			if (!File.Exists(_UrlIniFile))
 			{
 				return false;
@@ -84,7 +83,7 @@ namespace telberix
 				return false;
 			}
 			// The password goes into the URLs as the upper-cased result of GetMD5String.
-			strPassword = thiss.GetMD5String(strPassword).ToUpper();
+			strPassword = GetMD5String(strPassword).ToUpper();
 
 			// Form is {HttpUrl}/sendMessage?UserName={corp code}&Password={hash}, and the receive
 			// and confirm URLs follow the same pattern.
@@ -98,11 +97,11 @@ namespace telberix
 				_HttpUrl, strCorpCode, strPassword);
 
 			// The hash is masked before the URLs are logged.
-			thiss.PrintMessage(new java.lang.StringBuffer().append("发送地址:").
+			PrintMessage(new java.lang.StringBuffer().append("发送地址:").
 				append(_SendMessageUrl.Replace(strPassword, "******")).ToString());
-			thiss.PrintMessage(new java.lang.StringBuffer().append("回执地址:").
+			PrintMessage(new java.lang.StringBuffer().append("回执地址:").
 				append(_ReceiveMessageUrl.Replace(strPassword, "******")).ToString());
-			thiss.PrintMessage(new java.lang.StringBuffer().append("回执确认地址:")
+			PrintMessage(new java.lang.StringBuffer().append("回执确认地址:")
 				.append(_ConfirmMessageUrl.Replace(strPassword, "******")).ToString());
 
 			return true;
@@ -110,27 +109,23 @@ namespace telberix
 
 		public virtual String SendData(PDexMessage message)
 		{
-			CommPDexHttp thiss = this;
 			// Send uses PUT, receive uses GET and confirm uses POST.
-			return thiss.GetHttpWebData(_SendMessageUrl, "PUT", _Send, message);
+			return GetHttpWebData(_SendMessageUrl, "PUT", _Send, message);
 		}
 
 		public virtual String ReceiveData(PDexMessage message)
 		{
-			CommPDexHttp thiss = this;
-			return thiss.GetHttpWebData(_ReceiveMessageUrl, "GET", _Receive, message);
+			return GetHttpWebData(_ReceiveMessageUrl, "GET", _Receive, message);
 		}
 
 		public virtual String Confirm(PDexMessage message)
 		{
-			CommPDexHttp thiss = this;
-			return thiss.GetHttpWebData(_ConfirmMessageUrl, "POST", _Confirm,
+			return GetHttpWebData(_ConfirmMessageUrl, "POST", _Confirm,
 				message);
 		}
 
 		public virtual bool ParseResponseMsg(String strMsgXml)
 		{
-			CommPDexHttp thiss = this;
 			// Clears the previous results before parsing. _ReceiptType is not cleared and keeps
 			// its last value until a response sets it.
 			_ResultCode = "";
@@ -148,10 +143,9 @@ namespace telberix
 			{
 				xmlDoc.LoadXml(strMsgXml);
 			}
-			catch (System.Xml.XmlException excpt)
+			catch (System.Xml.XmlException e)
 			{
-				System.Xml.XmlException e = excpt;
-				thiss.PrintMessage(new java.lang.StringBuffer().append(
+				PrintMessage(new java.lang.StringBuffer().append(
 					"加载Http回应报文异常：").append(e.Message).ToString());
 				return false;
 			}
@@ -160,14 +154,14 @@ namespace telberix
 			XmlNode node = xmlDoc.SelectSingleNode("Result/Header/Receipt_Type");
 			if ((node == null) || (node.InnerText.Equals("")))
 			{
-				thiss.PrintMessage("没有平台回执类型");
+				PrintMessage("没有平台回执类型");
 				return false;
 			}
 			_ReceiptType = node.InnerText;
 			node = xmlDoc.SelectSingleNode("Result/Header/ResultCode");
 			if ((node == null) || (node.InnerText.Equals("")))
 			{
-				thiss.PrintMessage("没有平台响应代码");
+				PrintMessage("没有平台响应代码");
 				return false;
 			}
 			_ResultCode = node.InnerText;
@@ -181,7 +175,7 @@ namespace telberix
 			{
 				_ResultContent = node;
 			}
-			thiss.PrintMessage(new java.lang.StringBuffer().append("Receipt_Type:")
+			PrintMessage(new java.lang.StringBuffer().append("Receipt_Type:")
 				.append(_ReceiptType).append(" ResultCode").append(_ResultCode).
 				append(" Result_Detail:").append(_ResultDetail).ToString());
 			// Only "0000" counts as success. Other codes still fill the result fields.
@@ -197,35 +191,34 @@ namespace telberix
 		/// </summary>
 		private void AddHeaders(HttpWebRequest request, PDexMessage message)
 		{
-			CommPDexHttp thiss = this;
-			request.Headers.Add("Aprf", thiss.GetUrlGB2312String(message._Aprf));
-			request.Headers.Add("SubAprf", thiss.GetUrlGB2312String(message.
+			request.Headers.Add("Aprf", GetUrlGB2312String(message._Aprf));
+			request.Headers.Add("SubAprf", GetUrlGB2312String(message.
 				_SubAprf));
-			request.Headers.Add("UserAgent", thiss.GetUrlGB2312String(message.
+			request.Headers.Add("UserAgent", GetUrlGB2312String(message.
 				_UserAgent));
-			request.Headers.Add("Subject", thiss.GetUrlGB2312String(message.
+			request.Headers.Add("Subject", GetUrlGB2312String(message.
 				_Subject));
-			request.Headers.Add("BusinessDate", thiss.GetUrlGB2312String(message.
+			request.Headers.Add("BusinessDate", GetUrlGB2312String(message.
 				_BusinessDate));
-			request.Headers.Add("Snrf", thiss.GetUrlGB2312String(message._Snrf));
-			request.Headers.Add("Snrfr", thiss.GetUrlGB2312String(message._Snrfr));
-			request.Headers.Add("Svrf", thiss.GetUrlGB2312String(message._Svrf));
-			request.Headers.Add("Protocol-Version", thiss.GetUrlGB2312String(
+			request.Headers.Add("Snrf", GetUrlGB2312String(message._Snrf));
+			request.Headers.Add("Snrfr", GetUrlGB2312String(message._Snrfr));
+			request.Headers.Add("Svrf", GetUrlGB2312String(message._Svrf));
+			request.Headers.Add("Protocol-Version", GetUrlGB2312String(
 				message._ProtocolVersion));
-			request.Headers.Add("Message-Type", thiss.GetUrlGB2312String(message.
+			request.Headers.Add("Message-Type", GetUrlGB2312String(message.
 				_MessageType));
-			request.Headers.Add("Message-Version", thiss.GetUrlGB2312String(message.
+			request.Headers.Add("Message-Version", GetUrlGB2312String(message.
 				_MessageVersion));
-			request.Headers.Add("Content-Encoding", thiss.GetUrlGB2312String(message.
+			request.Headers.Add("Content-Encoding", GetUrlGB2312String(message.
 				_ContentEncoding));
-			request.Headers.Add("Encrypted-Type", thiss.GetUrlGB2312String(message.
+			request.Headers.Add("Encrypted-Type", GetUrlGB2312String(message.
 				_EncryptedType));
-			request.Headers.Add("Encrypted", thiss.GetUrlGB2312String(message.
+			request.Headers.Add("Encrypted", GetUrlGB2312String(message.
 				_Encrypted));
-			request.Headers.Add("Token", thiss.GetUrlGB2312String(message._Token));
-			request.Headers.Add("Cert", thiss.GetUrlGB2312String(message._Cert));
-			request.Headers.Add("SN", thiss.GetUrlGB2312String(message._SN));
-			request.Headers.Add("DN", thiss.GetUrlGB2312String(message._DN));
+			request.Headers.Add("Token", GetUrlGB2312String(message._Token));
+			request.Headers.Add("Cert", GetUrlGB2312String(message._Cert));
+			request.Headers.Add("SN", GetUrlGB2312String(message._SN));
+			request.Headers.Add("DN", GetUrlGB2312String(message._DN));
 		}
 
 		private String GetUrlGB2312String(String instr)
@@ -329,13 +322,12 @@ namespace telberix
 		/// </summary>
 		public virtual String GetHttpWebData(String strUrl, String strMethod, String strAction, PDexMessage message)
 		{
-			CommPDexHttp thiss = this;
 			try
 			{
 				HttpWebRequest request = (HttpWebRequest)WebRequest.Create(strUrl);
 				request.Method = strMethod;
 				request.ContentType = message._ContentType;
-				thiss.AddHeaders(request, message);
+				AddHeaders(request, message);
 				if (!strMethod.Equals("GET"))
 				{
 					byte[] data = Encoding.GetEncoding("GB2312").GetBytes(message._XmlContent);
@@ -349,13 +341,13 @@ namespace telberix
 				using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.GetEncoding("GB2312")))
 				{
 					String strAnswer = reader.ReadToEnd();
-					thiss.PrintMessage(strAction + "完成");
+					PrintMessage(strAction + "完成");
 					return strAnswer;
 				}
 			}
 			catch (Exception e)
 			{
-				thiss.PrintMessage(strAction + "失败：" + e.Message);
+				PrintMessage(strAction + "失败：" + e.Message);
 				return "";
 			}
 		}

@@ -749,9 +749,9 @@ namespace telberix
 			{
 			   // Outgoing data is Base64 of GB2312 bytes. The reply must also be Base64 of GB2312
 			   // text, or FromBase64String throws.
-			   string getRetDate = postData(strSendUrl, getToBase64( strMessage.Trim() ) );
-			   if( getRetDate.Trim().Equals("") ) return -1;
-			   if( parseRsp(getFromBase64( getRetDate ), strDocKind) ) return 0;
+			   string strRetData = postData(strSendUrl, getToBase64( strMessage.Trim() ) );
+			   if( strRetData.Trim().Equals("") ) return -1;
+			   if( parseRsp(getFromBase64( strRetData ), strDocKind) ) return 0;
 			   return -1;
 			}
 
@@ -777,7 +777,7 @@ namespace telberix
 
 				string prefix = GlobalParam.getPrefix();
 
-				XmlElement element1 = doc.CreateElement("decl_get_no");
+				XmlElement elementDeclGetNo = doc.CreateElement("decl_get_no");
 
 				string strReqNo = "";
 
@@ -789,31 +789,31 @@ namespace telberix
 				else if( strDocKind.Trim().Equals("CHECK_OUT") )
 					strReqNo = strReg_no + "E" + prefix + strInv_No;
 
-				element1.AppendChild(doc.CreateTextNode(strReqNo.ToUpper()) );
+				elementDeclGetNo.AppendChild(doc.CreateTextNode(strReqNo.ToUpper()) );
 
-				XmlElement element2 = doc.CreateElement("decl_reg_no");
-				element2.AppendChild(doc.CreateTextNode(strReg_no));
+				XmlElement elementDeclRegNo = doc.CreateElement("decl_reg_no");
+				elementDeclRegNo.AppendChild(doc.CreateTextNode(strReg_no));
 
-				XmlElement element3 = doc.CreateElement("ent_name");
-				element3.AppendChild(doc.CreateTextNode(strCorpName));
+				XmlElement elementEntName = doc.CreateElement("ent_name");
+				elementEntName.AppendChild(doc.CreateTextNode(strCorpName));
 
-				XmlElement element4 = doc.CreateElement("decl_no");
-				element4.AppendChild(doc.CreateTextNode(strDeclNO));
+				XmlElement elementDeclNo = doc.CreateElement("decl_no");
+				elementDeclNo.AppendChild(doc.CreateTextNode(strDeclNO));
 
-				XmlElement element5 = doc.CreateElement("org_code");
-				element5.AppendChild(doc.CreateTextNode(strOrgCode));
+				XmlElement elementOrgCode = doc.CreateElement("org_code");
+				elementOrgCode.AppendChild(doc.CreateTextNode(strOrgCode));
 
-				element.AppendChild(element1);
-				element.AppendChild(element2);
-				element.AppendChild(element3);
-				element.AppendChild(element4);
-				element.AppendChild(element5);
+				element.AppendChild(elementDeclGetNo);
+				element.AppendChild(elementDeclRegNo);
+				element.AppendChild(elementEntName);
+				element.AppendChild(elementDeclNo);
+				element.AppendChild(elementOrgCode);
 
 				doc.AppendChild(element);
 
-				string getRetDate = postData(strFillUpUrl, getToBase64( doc.OuterXml ) );
-				if( getRetDate.Trim().Equals("") ) return -1;
-				if( parseRsp(getFromBase64( getRetDate ), strDocKind) ) return 0;
+				string strRetData = postData(strFillUpUrl, getToBase64( doc.OuterXml ) );
+				if( strRetData.Trim().Equals("") ) return -1;
+				if( parseRsp(getFromBase64( strRetData ), strDocKind) ) return 0;
 				return -1;
 			}
 

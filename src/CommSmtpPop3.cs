@@ -219,7 +219,7 @@ namespace telberix
             }
 			
 			
-			if ((System.Object) DispForm != null)
+			if (DispForm != null)
 			{
 				DispForm.showMessage("\r\n");
 				DispForm.showMessage("开始接收回执信息");
@@ -229,86 +229,86 @@ namespace telberix
 			CommPop3 comPop3 = new CommPop3(strPop3Ip, nPop3Port, strUser, strPass, nTimeOut, bApop, bPop3SSL, isKeyAuth);
 			
 			// 登录接收服务器
-			if ((System.Object) DispForm != null)
+			if (DispForm != null)
 				DispForm.showMessage(new System.Text.StringBuilder().Append("登录接收服务器").Append(strPop3Ip).ToString());
 			
-			if ((System.Object) DispForm != null)
+			if (DispForm != null)
 				DispForm.setProgress(0);
 			
 			// Every failure path from here on calls MailSignOff before returning, so the POP3
 			// session is never left open on an early exit.
-			errCode = (int) comPop3.MailSignOn();
+			errCode = comPop3.MailSignOn();
 			
 			if (errCode != 0)
 			{
-				if ((System.Object) DispForm != null)
+				if (DispForm != null)
 					DispForm.showError(errCode, comPop3.errDetail, "登录接收服务器");
 				comPop3.MailSignOff();
-				return (int) errCode;
+				return errCode;
 			}
 			
 			
 			// 下载邮箱列表
 			
-			if ((System.Object) DispForm != null)
+			if (DispForm != null)
 				DispForm.showMessage("接收邮件列表");
 			
-			errCode = (int) DownloadList(comPop3);
+			errCode = DownloadList(comPop3);
 			
 			if (errCode != 0)
 			{
-				if ((System.Object) DispForm != null)
+				if (DispForm != null)
 					DispForm.showError(errCode, comPop3.errDetail, "下载邮件列表");
 				comPop3.MailSignOff();
-				return (int) errCode;
+				return errCode;
 			}
 			
 			
 			// 下载邮件数据
 			
-			if ((System.Object) DispForm != null)
+			if (DispForm != null)
 				DispForm.showMessage("下载邮件数据");
 			
-			errCode = (int) DownloadData(comPop3);
+			errCode = DownloadData(comPop3);
 			
 			if (errCode != 0)
 			{
-				if ((System.Object) DispForm != null)
+				if (DispForm != null)
 					DispForm.showError(errCode, comPop3.errDetail, "下载邮件数据");
 				comPop3.MailSignOff();
-				return (int) errCode;
+				return errCode;
 			}
 			
 			
 			// 处理接收列表，删除重复数据
 			
-			if ((System.Object) DispForm != null)
+			if (DispForm != null)
 				DispForm.showMessage("整理邮箱数据");
 			
-			errCode = (int) HandleRecvList(comPop3);
+			errCode = HandleRecvList(comPop3);
 			
 			if (errCode != 0)
 			{
 				// Unlike the other steps, this path signs off first and then shows this object's
 				// errDetail instead of comPop3.errDetail.
 				comPop3.MailSignOff();
-				if ((System.Object) DispForm != null)
+				if (DispForm != null)
 					DispForm.showError(errCode, errDetail, "整理邮箱数据");
-				return (int) errCode;
+				return errCode;
 			}
 			
-			if ((System.Object) DispForm != null)
+			if (DispForm != null)
 				DispForm.showMessage(new System.Text.StringBuilder().Append("注销接收服务器").Append(strPop3Ip).ToString());
 			
 			// The session is closed before ClearRecvList and HandleRecvData, so local processing
 			// runs without holding the mailbox.
-			errCode = (int) comPop3.MailSignOff();
+			errCode = comPop3.MailSignOff();
 			
 			if (errCode != 0)
 			{
-				if ((System.Object) DispForm != null)
+				if (DispForm != null)
 					DispForm.showError(errCode, comPop3.errDetail, "注销接收服务器");
-				return (int) errCode;
+				return errCode;
 			}
 			
 			// 清空本地接受邮件列表
@@ -317,7 +317,7 @@ namespace telberix
 			
 			
 			// 处理接收的数据
-			if ((System.Object) DispForm != null)
+			if (DispForm != null)
 				DispForm.showMessage("正在处理接收的数据");
 			
 			// The result of HandleRecvData is the return value; the mails it could not handle
@@ -325,14 +325,14 @@ namespace telberix
 			errCode = HandleRecvData();
 			// 接收回执操作成功
 			
-			if ((System.Object) DispForm != null)
+			if (DispForm != null)
 				DispForm.showMessage("接收回执信息结束");
 			
 			// NotifyTask runs only after a full receive. Every early return above skips it.
 			if (GlobalFunc.getSwitchState("telberix", "ALLOWSENDBILL", false))
 				telberix.net.ClsPayReceive.getInstance().NotifyTask();
 			
-			return (int) errCode;
+			return errCode;
 		} //~ End of ReceiveData()
 		
 		
@@ -732,23 +732,23 @@ namespace telberix
 				while (!rtst.getEOF())
 				{
 					strOrgCode = rtst.getField(0).getString();
-					if ((System.Object) strOrgCode == null)
+					if (strOrgCode == null)
 						strOrgCode = "";
 
 					strAplname = rtst.getField(1).getString();
-					if ((System.Object) strAplname == null)
+					if (strAplname == null)
 						strAplname = "";
 
 					strReg_no = rtst.getField(2).getString();
-					if ((System.Object) strReg_no == null)
+					if (strReg_no == null)
 						strReg_no = "";
 					
 					strApldate = rtst.getField(3).getString();
-					if ((System.Object) strApldate == null)
+					if (strApldate == null)
 						strApldate = "";
 
 					strContractno = rtst.getField(4).getString();
-					if ((System.Object) strContractno == null)
+					if (strContractno == null)
 						strContractno = "";
 
 					rtst.moveNext();
@@ -779,7 +779,7 @@ namespace telberix
 				while (!rtst.getEOF())
 				{
 					strOrgMail = rtst.getField(0).getString();
-					if ((System.Object) strOrgMail == null)
+					if (strOrgMail == null)
 						strOrgMail = "";
 
 					rtst.moveNext();
@@ -1117,7 +1117,7 @@ namespace telberix
 			}
 			rtst.close();
 
-			if ((System.Object) DispForm != null)
+			if (DispForm != null)
 			{
 				DispForm.showMessage("开始发送单据，共" + vecRows.size() + "份");
 				DispForm.setProgress(vecRows.size());
@@ -1144,7 +1144,7 @@ namespace telberix
 				if (strOrgMail.Equals(""))
 				{
 					errDetail = "单据" + row[0] + "的检验检疫机构(" + strOrgCode + ")没有申报邮箱";
-					if ((System.Object) DispForm != null)
+					if (DispForm != null)
 						DispForm.showError(-3, errDetail, "发送数据");
 					return -3;
 				}
@@ -1154,17 +1154,17 @@ namespace telberix
 					Telnoto.Security.CryptographyHelper helper = new Telnoto.Security.CryptographyHelper();
 					strContent = strContent.IndexOf("xml version=") >= 0 ? helper.SignXML(strContent) : helper.SignEDI(strContent);
 				}
-				if ((System.Object) DispForm != null)
+				if (DispForm != null)
 					DispForm.showMessage("发送单据" + row[0] + "到" + strOrgMail);
 				errCode = smtp.SendMail(strMailAddr, strOrgMail, BuildMail(strOrgMail, row[1], row[2], row[3], strContent));
 				if (errCode != 0)
 				{
 					errDetail = smtp.errDetail;
-					if ((System.Object) DispForm != null)
+					if (DispForm != null)
 						DispForm.showError(errCode, errDetail, "发送数据");
 					return errCode;
 				}
-				if ((System.Object) DispForm != null)
+				if (DispForm != null)
 					DispForm.showProgress(i + 1);
 				if (onBillSent != null && !onBillSent(row[1], row[0], row[5]))
 				{
@@ -1175,7 +1175,7 @@ namespace telberix
 				if (bFee)
 					sendFeeData(strModuleID, "", row[0], "", "", "1", strOrgMail, strOrgCode, strAplname, strReg_no, strApldate, strContractno, "", "");
 			}
-			if ((System.Object) DispForm != null)
+			if (DispForm != null)
 				DispForm.showMessage("发送单据结束");
 			return nRet;
 		}
@@ -1270,7 +1270,7 @@ namespace telberix
 					{
 						stmt.setCommandText("INSERT INTO Comm_PublicInfo (Title, Content, RecvTime) VALUES (?, ?, ?)");
 						stmt.executeUpdate(new object[] { ediHeader.getHeader(strMail, "Subject"), strBody, System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") });
-						if ((System.Object) DispForm != null)
+						if (DispForm != null)
 							DispForm.bPublicInfo = true;
 					}
 					else
@@ -1280,7 +1280,7 @@ namespace telberix
 				catch (System.Exception e)
 				{
 					System.Console.WriteLine(e.ToString());
-					if ((System.Object) DispForm != null)
+					if (DispForm != null)
 						DispForm.showError(-6, e.Message, "处理回执" + System.IO.Path.GetFileName(strFile));
 					nRet = -6;
 				}

@@ -70,7 +70,6 @@ namespace telberix
 		/// </summary>
 		private java.util.Vector GetSendList()
 		{
-			bool blnRet = true;
 			string sSql = "";
 			java.util.Vector v = new java.util.Vector();
 
@@ -98,7 +97,7 @@ namespace telberix
 
 				// Signing happens only when isSing is "1"; isSing must be set before this runs, or
 				// Equals throws on null.
-				if (isSing.Equals("1") == blnRet)
+				if (isSing.Equals("1"))
 				{
 					Telnoto.Security.CryptographyHelper ch = new Telnoto.Security.CryptographyHelper();
 					// A body containing the text "xml version=" is treated as XML and gets an XML
@@ -145,11 +144,10 @@ namespace telberix
 		/// </summary>
 		public virtual string GetCode(string strItem)
 		{
-			string strTemp = strItem;
-			int nStart;
-			int nLength = strTemp.LastIndexOf("(");
-			nStart = strTemp.LastIndexOf(")"); // 获取code
-			return strTemp.Substring(nLength + 1, nStart - (nLength + 1));
+			int nEnd;
+			int nStart = strItem.LastIndexOf("(");
+			nEnd = strItem.LastIndexOf(")"); // 获取code
+			return strItem.Substring(nStart + 1, nEnd - (nStart + 1));
 		} //GetCode
 
 		/// <summary>
