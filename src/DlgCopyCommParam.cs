@@ -27,7 +27,6 @@ namespace telberix
 		
 		public DlgCopyCommParam()
 		{
-			DlgCopyCommParam Object = this;
 			strModuleID = "";
 			stmt = null;
 			rtst = null;
@@ -40,7 +39,6 @@ namespace telberix
 		
 		public DlgCopyCommParam(System.String moduleID, telberix.DlgSetCommParam fatherform)
 		{
-			DlgCopyCommParam Object = this;
 			strModuleID = "";
 			stmt = null;
 			rtst = null;
@@ -74,7 +72,6 @@ namespace telberix
 		#region Windows Form Designer generated code
 		private void  InitializeComponent()
 		{
-			DlgCopyCommParam Object = this;
 			this.label1 = new System.Windows.Forms.Label();
 			this.btnOK = new System.Windows.Forms.Button();
 			this.btnCancle = new System.Windows.Forms.Button();
@@ -128,8 +125,7 @@ namespace telberix
 		
 		private void  btnCancle_Click(System.Object sender, System.EventArgs e)
 		{
-			DlgCopyCommParam Object = this;
-			Object.Close();
+			this.Close();
 		}
 		
 		[com.ms.vjsharp.cor.JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]

@@ -20,7 +20,6 @@ namespace telberix
 		
 		public DlgIrdexComm()
 		{
-			DlgIrdexComm Object = this;
 			strTask = "";
 			InitializeComponent();
 			timerShow.Enabled = true;
@@ -42,7 +41,6 @@ namespace telberix
 		#region Windows Form Designer generated code
 		private void  InitializeComponent()
 		{
-			DlgIrdexComm Object = this;
 			this.components = new System.ComponentModel.Container();
 			this.pgbStatus = new System.Windows.Forms.ProgressBar();
 			this.btnOk = new System.Windows.Forms.Button();
@@ -94,12 +92,12 @@ namespace telberix
 		public virtual void  execComm()
 		{
 			int threadCount = java.lang.Thread.activeCount();
-			java.lang.Thread[] ar = new java.lang.Thread[threadCount];
-			threadCount = java.lang.Thread.enumerate(ar);
+			java.lang.Thread[] threads = new java.lang.Thread[threadCount];
+			threadCount = java.lang.Thread.enumerate(threads);
 			for (int i = 0; i < threadCount; i++)
 			{
-				java.lang.System.@out.println(ar[i].getName());
-				if (com.ms.vjsharp.lang.StringImpl.equals(ar[i].getName(), "DlgIrdexComm$InnerThread"))
+				java.lang.System.@out.println(threads[i].getName());
+				if (com.ms.vjsharp.lang.StringImpl.equals(threads[i].getName(), "DlgIrdexComm$InnerThread"))
 				{
 					return ;
 				}
@@ -134,10 +132,9 @@ namespace telberix
 		public virtual void  showMessage(System.String strInfo)
 		{
 			if (InvokeRequired) { Invoke(new Action<string>(showMessage), strInfo); return; }
-			System.Boolean bJudge = true;
 			lblInfo.ForeColor = System.Drawing.Color.Black;
 			lblInfo.Text = strInfo;
-			if (com.ms.vjsharp.lang.StringImpl.equals(strInfo, "\r\n") == bJudge)
+			if (com.ms.vjsharp.lang.StringImpl.equals(strInfo, "\r\n"))
 			{
 				strTask += strInfo;
 			}
@@ -156,24 +153,21 @@ namespace telberix
 		}
 		private void  timerShow_Tick(System.Object sender, System.EventArgs e)
 		{
-			DlgIrdexComm Object = this;
 			timerShow.Enabled = false;
-			Object.Invalidate();
-			Object.Update();
+			this.Invalidate();
+			this.Update();
 			execComm();
 		}
 		
 		private void  btnOk_Click(System.Object sender, System.EventArgs e)
 		{
-			DlgIrdexComm Object = this;
-			Object.Close();
+			this.Close();
 		}
 		
 		private void  DlgIrdexComm_Closing(System.Object sender, System.ComponentModel.CancelEventArgs e)
 		{
-			System.Boolean bJudge = true;
 			//锁定状态 不可关闭
-			e.Cancel = (btnOk.Enabled ^ bJudge);
+			e.Cancel = !btnOk.Enabled;
 		}
 		
 		[com.ms.vjsharp.cor.InnerAttribute()]

@@ -23,7 +23,6 @@ namespace telberix
 		
 		public DlgModiRegNo(System.String strAllNo, System.String strNo, int nNum)
 		{
-			DlgModiRegNo Object = this;
 			strRegNo = "";
 			strOldNo = "";
 			this.strAllNo = "";
@@ -54,7 +53,6 @@ namespace telberix
 		#region Windows Form Designer generated code
 		private void  InitializeComponent()
 		{
-			DlgModiRegNo Object = this;
 			this.groupBox1 = new System.Windows.Forms.GroupBox();
 			this.label1 = new System.Windows.Forms.Label();
 			this.txtRegNo = new System.Windows.Forms.TextBox();
@@ -115,7 +113,6 @@ namespace telberix
 		
 		private void  btnOk_Click(System.Object sender, System.EventArgs e)
 		{
-			DlgModiRegNo Object = this;
 			strRegNo = com.ms.vjsharp.lang.StringImpl.trim(txtRegNo.Text);
 			if (strRegNo.Equals(""))
 			{
@@ -131,7 +128,7 @@ namespace telberix
 			if (strRegNo.Equals(strOldNo))
 			{
 				nResult = 0;
-				Object.Close();
+				this.Close();
 			}
 			else
 			{
@@ -156,16 +153,15 @@ namespace telberix
 					System.Console.WriteLine(ex.ToString());
 				}
 				
-				Object.Close();
+				this.Close();
 			}
 		}
 		
 		private void  btnCancel_Click(System.Object sender, System.EventArgs e)
 		{
-			DlgModiRegNo Object = this;
 			strRegNo = strOldNo;
 			nResult = 0;
-			Object.Close();
+			this.Close();
 		}
 		
 		[com.ms.vjsharp.cor.JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]

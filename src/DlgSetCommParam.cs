@@ -1472,7 +1472,7 @@ namespace telberix
 		private void txtSmtp_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
 		{
 			// Spaces are rejected in the server address fields; other characters pass.
-			if( (int)e.KeyChar == (int)' ')
+			if( e.KeyChar == ' ')
 				e.Handled = true;
 		}
 		/// <summary>
@@ -1482,13 +1482,13 @@ namespace telberix
 		/// <param name="e"></param>
 		private void txtSmtpPort_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
 		{
-			// Backspace (8) must pass before the range test, or it could not erase. Everything
-			// outside '0'..'9' (48..57) is swallowed.
-			if ((int)e.KeyChar == 8)
+			// Backspace must pass before the range test, or it could not erase. Everything
+			// outside '0'..'9' is swallowed.
+			if (e.KeyChar == '\b')
 				return;
-			if((int)e.KeyChar > 57)
+			if(e.KeyChar > '9')
 				e.Handled = true;
-			else if((int)e.KeyChar < 48)
+			else if(e.KeyChar < '0')
 				e.Handled = true;
 		}
 
@@ -1577,9 +1577,7 @@ namespace telberix
 		/// </summary>
 		private string getCheckStatus(System.Windows.Forms.CheckBox cbControl)
 		{
-			bool needStatus=true;
-
-			if (cbControl.Checked==needStatus)
+			if (cbControl.Checked)
 				return "1";
 			else
 				return "0";
@@ -1587,11 +1585,9 @@ namespace telberix
 
 		private string getSSLCheckStatus(System.Windows.Forms.CheckBox cbControl)
 		{			
-			bool needStatus=true;
-
 			// While the IsSSL switch is off, the result is always "0", whatever the box shows.
 			if(GlobalFunc.getSwitchState("telberix", "IsSSL", false))
-				if(cbControl.Checked==needStatus)
+				if(cbControl.Checked)
 					return "1";
 				else
 					return "0";			
