@@ -41,7 +41,6 @@ namespace telberix
 			{
 				subFilenames = new String[0];
 			}
-			Vector sortVector = new Vector();
 			cnt = subFilenames.Length;
 			for (i = 0; i < cnt; i++)
 			{
@@ -58,7 +57,6 @@ namespace telberix
 			{
 				return bReturn;
 			}
-			sortVector = new Vector();
 			cnt = subFilenames.Length;
 			for (i = 0; i < cnt; i++)
 			{

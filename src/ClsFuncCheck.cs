@@ -29,8 +29,6 @@ namespace telberix
 		/// </summary>
 		public static bool getCanClose()
 		{
-			bool flag = true;
-
 			java.util.Vector mod = GlobalParam.getModuleList();
 
 			int cnt = mod.size();
@@ -46,7 +44,7 @@ namespace telberix
 					|| (moduleInfo.ModuleID.Equals("module41"))
 					)
 				{
-					if (moduleInfo.FrameStartup == flag)
+					if (moduleInfo.FrameStartup)
 					{
 						return false;
 					}

@@ -11,7 +11,7 @@ namespace telberix
 	{
 		private static readonly string[] names = { "isProxy", "proxytype", "ProxyHost", "ProxyPort", "ProxyUserName", "ProxyPassword" };
 		private static readonly string[] labels = { "使用代理(true/false)", "代理类型(Socket4/Socket5)", "代理地址", "代理端口", "用户名", "密码" };
-		private TextBox[] fields = new TextBox[6];
+		private TextBox[] fields = new TextBox[names.Length];
 
 		public FrmProxy()
 		{
